@@ -220,15 +220,15 @@ namespace POS_Lx {
             // Kassenanbindung
 
             KeyValuePair<eRegisterType, string>[] l_aRegType = new KeyValuePair<eRegisterType, string>[] {
-                new KeyValuePair<eRegisterType, string>(eRegisterType.eRt_PosHdl, "POS/Handel"),
-                new KeyValuePair<eRegisterType, string>(eRegisterType.eRt_Gastro, "Gastro"),
-                new KeyValuePair<eRegisterType, string>(eRegisterType.eRt_RitoSoft, "Ritosoft"),
+                new KeyValuePair<eRegisterType, string>(eRegisterType.Possoft, "POS/Handel"),
+                new KeyValuePair<eRegisterType, string>(eRegisterType.Gastrosoft, "Gastro"),
+                new KeyValuePair<eRegisterType, string>(eRegisterType.Ritosoft, "Ritosoft"),
             };
             FillComboBox(cbReg_Type, l_aRegType, m_rConfig.m_eRg_Type);
 
             KeyValuePair<eSQL_Login, string>[] l_aSQL_Login = new KeyValuePair<eSQL_Login, string>[] {
-                new KeyValuePair<eSQL_Login, string>(eSQL_Login.Windows_Auth, "Windows Auth."),
-                new KeyValuePair<eSQL_Login, string>(eSQL_Login.SQLServer_Auth, "SQL-Server Auth."),
+                new KeyValuePair<eSQL_Login, string>(eSQL_Login.Win, "Windows Auth."),
+                new KeyValuePair<eSQL_Login, string>(eSQL_Login.SQL, "SQL-Server Auth."),
             };
             FillComboBox(cbSQL_Login, l_aSQL_Login, m_rConfig.m_eRg_Sql_Login);
 
@@ -580,7 +580,7 @@ namespace POS_Lx {
         private eRegisterType ReadComboBox_RT(ComboBox i_cbComboBox) {
             object so = i_cbComboBox.SelectedItem;
             if(so == null)
-                return eRegisterType.eRt_PosHdl;
+                return eRegisterType.Possoft;
             KeyValuePair<eRegisterType, string> kv =
                 (KeyValuePair<eRegisterType, string>)so;
             return kv.Key;
@@ -589,7 +589,7 @@ namespace POS_Lx {
         private eSQL_Login ReadComboBox_SL(ComboBox i_cbComboBox) {
             object so = i_cbComboBox.SelectedItem;
             if(so == null)
-                return eSQL_Login.Windows_Auth;
+                return eSQL_Login.Win;
             KeyValuePair<eSQL_Login, string> kv =
                 (KeyValuePair<eSQL_Login, string>)so;
             return kv.Key;
@@ -729,7 +729,7 @@ namespace POS_Lx {
             m_rConfig.m_sRg_Sql_Host = tbSQL_Host.Text.Trim();
             m_rConfig.m_sRg_Sql_User = tbSQL_User.Text.Trim();
 
-            if(m_rConfig.m_eRg_Sql_Login == eSQL_Login.SQLServer_Auth) {
+            if(m_rConfig.m_eRg_Sql_Login == eSQL_Login.SQL) {
                 m_rConfig.m_sRg_Sql_Password = tbSQL_Pass.Text.Trim();
             } else {
                 m_rConfig.m_sRg_Sql_Password = null;
@@ -822,7 +822,7 @@ namespace POS_Lx {
             if(so == null)
                 return;
             KeyValuePair<eSQL_Login, string> kvSqlT = (KeyValuePair<eSQL_Login, string>)so;
-            bool l_bUse = kvSqlT.Key == eSQL_Login.SQLServer_Auth;
+            bool l_bUse = kvSqlT.Key == eSQL_Login.SQL;
             tbSQL_User.Enabled = l_bUse;
             tbSQL_Pass.Enabled = l_bUse;
         }

@@ -389,7 +389,7 @@ namespace POS_Lx
                     Exception eError = null;
                     try
                     {
-                        Import.GetInstance().SetConfig( bLoad: false );
+                        Import.GetInstance().SetConfig( i_bForReceipts: false );
                     } catch( Exception e ) { eError = e; }
                     if( eError != null )
                     {

@@ -37,7 +37,7 @@ namespace Xlicense
             {	Directory.CreateDirectory(sPathTemp);
             }
             catch (Exception e)
-            {   POS_Lx.DlgMessageBox.Msg.ShowError("Fehler beim Ermitteln des temporären Ordners:\n\n" + e.ToString());
+            {   POS_Lx.DlgMessageBox.Msg.ShowError("Fehler beim Ermitteln des temporären Ordners:\n\n" + e.ToString(), this);
             }
 
             sPathTemp = Path.Combine(sPathTemp, "download.zip");
@@ -53,7 +53,7 @@ namespace Xlicense
             {	m_rWeb.DownloadFileAsync(new Uri(i_sSource), sPathTemp);
             }
             catch (Exception e)
-            {   POS_Lx.DlgMessageBox.Msg.ShowError("Fehler beim Herunterladen:\n\n" + e.ToString());
+            {   POS_Lx.DlgMessageBox.Msg.ShowError("Fehler beim Herunterladen:\n\n" + e.ToString(), this);
             }
         }
 
@@ -66,7 +66,7 @@ namespace Xlicense
                     EnableInstallButton();
                 }
                 else
-                {   POS_Lx.DlgMessageBox.Msg.ShowError("Fehler beim Herunterladen:\n\n" + e.Error.ToString());
+                {   POS_Lx.DlgMessageBox.Msg.ShowError("Fehler beim Herunterladen:\n\n" + e.Error.ToString(), this);
                     Close();
                 }
             }
