@@ -14,8 +14,8 @@ namespace DortaNex {
 
 		public string GetReceiptItemId() { return m_sReceiptItemId; }
 
-		// negative Menge (Rücknahme): die Seriennummer muss bereits verkauft sein
-		public bool IsStockTake() { return !m_bPositiveOrNegativeArticle; }
+		// positive Menge (Abgang aus dem Lager, wie StockJournal.m_sTYPE_TAKE_STOCK): die Seriennummer muss frei sein
+		public bool IsStockTake() { return m_bPositiveOrNegativeArticle; }
 
 		public string GetArticleNo() { return m_sArticleNo; }
 

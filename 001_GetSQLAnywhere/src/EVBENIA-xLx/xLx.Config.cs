@@ -9,6 +9,7 @@ namespace DortaNex
 
 		public static KeyValuePair<string, string>[] RegistersGetByCompName(string i_sComputerName) { throw new NotImplementedException(m_sTODO_CONFIG); }
 		public static string[] ProductGetShort(string i_sArticleNo) { throw new NotImplementedException(m_sTODO_CONFIG); }
+		public static KeyValuePair<string, string>[] ProductsSearch(string i_sText) { throw new NotImplementedException(m_sTODO_CONFIG); }
 		public static KeyValuePair<string, string>[] StocksGetAll2018() { throw new NotImplementedException(m_sTODO_CONFIG); }
 		public static string StockGetNameById2018(string i_sStockId) { throw new NotImplementedException(m_sTODO_CONFIG); }
 		public static KeyValuePair<string, string> CostCenterGetById(string i_sId) { throw new NotImplementedException(m_sTODO_CONFIG); }

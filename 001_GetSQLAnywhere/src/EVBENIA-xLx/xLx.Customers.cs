@@ -1,10 +1,19 @@
 using System;
 using System.Collections.Generic;
+using DortaNex.Tables;
 
 namespace DortaNex
 {
 	public static partial class xLx
 	{
-		public static string[][] GetCustomersFull() { throw new NotImplementedException("Customer import, Lexware to register"); }
+		#region Kunden
+
+		// Alle Kunden aus Lexware: [0] nicht leer = aktiver Kunde, ab [1] die Felder für xPOS_GS.CustomersInsert
+		public static string[][] GetCustomersFull()
+		{
+			return new Customer().GetAllFullData();
+		}
+
+		#endregion
 	}
 }

@@ -4,11 +4,38 @@ using System.Windows.Forms;
 
 namespace POS_Lx
 {
-    public partial class fChangeSerialNo : Form
-    {
-        private const string m_sTODO = "Receipt import, register to Lexware";
+	// Seriennummer einer Belegposition ändern: Auswahl aus den Seriennummern des Artikels in Lexware
+	public partial class fChangeSerialNo : Form
+	{
+		// i_aSerialNos: Seriennummer -> freie Menge
+		public fChangeSerialNo(string i_sArticleNo, string i_sArticleName, KeyValuePair<string, string>[] i_aSerialNos)
+		{
+			InitializeComponent();
+			Icon = POS_Lx.Properties.Resources.Icon_Lx2Kasse_ICO;
 
-        public fChangeSerialNo( string i_sArticleNo, string i_sArticleName, KeyValuePair<string, string>[] i_aSerialNos ) { }
-        public string GetSelected() { throw new NotImplementedException( m_sTODO ); }
-    }
+			lArticle.Text = "Artikel: " + i_sArticleNo + " - " + i_sArticleName;
+
+			if (i_aSerialNos != null)
+			{
+				foreach (KeyValuePair<string, string> l_kv in i_aSerialNos)
+				{
+					lvSerialNos.Items.Add(new ListViewItem(new string[] { l_kv.Key, l_kv.Value }));
+				}
+			}
+			bOk.Enabled = false;
+		}
+
+		// gewählte Seriennummer, null = keine
+		public string GetSelected()
+		{
+			if (lvSerialNos.SelectedItems.Count == 0)
+				return null;
+			return lvSerialNos.SelectedItems[0].Text;
+		}
+
+		private void lvSerialNos_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			bOk.Enabled = lvSerialNos.SelectedItems.Count > 0;
+		}
+	}
 }

@@ -1,15 +1,25 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace POS_Lx
 {
-    public partial class fConfigLxDbLogin : Form
-    {
-        private const string m_sTODO = "Configuration dialog (fConfig) end to end";
+	// Kennwort der Lexware-Datenbank (Datenbankanmeldung)
+	public partial class fConfigLxDbLogin : Form
+	{
+		public fConfigLxDbLogin()
+		{
+			InitializeComponent();
+			Icon = POS_Lx.Properties.Resources.Icon_Lx2Kasse_ICO;
+		}
 
-        public fConfigLxDbLogin() { }
-        public void _SetDbLoginPassword( string i_sPassword ) { throw new NotImplementedException( m_sTODO ); }
-        public string _GetDbLoginPassword() { throw new NotImplementedException( m_sTODO ); }
-    }
+		public void _SetDbLoginPassword(string i_sPassword)
+		{
+			tbPassword.Text = i_sPassword ?? "";
+		}
+
+		public string _GetDbLoginPassword()
+		{
+			return tbPassword.Text;
+		}
+	}
 }

@@ -1,16 +1,31 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace POS_Lx
 {
-    public partial class fConfigLxDbUser : Form
-    {
-        private const string m_sTODO = "Configuration dialog (fConfig) end to end";
+	// Benutzer und Kennwort für die Anmeldung am Lexware-Mandanten
+	public partial class fConfigLxDbUser : Form
+	{
+		public fConfigLxDbUser()
+		{
+			InitializeComponent();
+			Icon = POS_Lx.Properties.Resources.Icon_Lx2Kasse_ICO;
+		}
 
-        public fConfigLxDbUser() { }
-        public void _SetUser( string i_sName, string i_sPassword ) { throw new NotImplementedException( m_sTODO ); }
-        public string _GetUserName() { throw new NotImplementedException( m_sTODO ); }
-        public string _GetUserPassword() { throw new NotImplementedException( m_sTODO ); }
-    }
+		public void _SetUser(string i_sName, string i_sPassword)
+		{
+			tbUserName.Text = i_sName ?? "";
+			tbPassword.Text = i_sPassword ?? "";
+		}
+
+		public string _GetUserName()
+		{
+			return tbUserName.Text.Trim();
+		}
+
+		public string _GetUserPassword()
+		{
+			return tbPassword.Text;
+		}
+	}
 }

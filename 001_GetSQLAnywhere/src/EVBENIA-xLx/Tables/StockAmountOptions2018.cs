@@ -79,6 +79,16 @@ namespace DortaNex.Tables
 			return b;
 		}
 
+		public bool SetAmount( StockAmount2018I i_rStockAmount2018, string i_sAmount )
+		{
+			string[] sColumnNames = { m_sBESTAND };
+			string[] sValues = { i_sAmount };
+
+			bool b = SQLAnywhereQuerys.RowUpdate( m_sTableStockAmount, m_sID, i_rStockAmount2018.GetID(), sColumnNames, sValues, null );
+			Refresh();
+			return b;
+		}
+
 		public bool Insert( string i_sStockID )
 		{
 			bool bRet = true;

@@ -29,5 +29,10 @@ namespace DortaNex.Tables
         {
             return GetFieldValue(StockJournal.m_sSERIEN_CHARGEN_NR);
         }
+
+        public string GetStockId2018()
+        {
+            return GetFieldValue(StockJournal.m_sLAGER_ID);  // nur ab 2018 vorhanden!
+        }
     }
 }

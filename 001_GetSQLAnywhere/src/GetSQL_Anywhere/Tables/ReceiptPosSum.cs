@@ -119,5 +119,65 @@ namespace DortaNex.Tables  // FK_PosSum
 
             return bRet;
         }
+
+        /// <summary>
+        /// Update the sums of the record with the VAT rate of i_rPosSum
+        /// </summary>
+        /// <param name="i_rPosSum"></param>
+        /// <param name="i_sVAT_Sum"></param>
+        /// <param name="i_sSum_Net"></param>
+        /// <param name="i_sSum_Gross"></param>
+        /// <returns></returns>
+        public bool Update(
+            ReceiptPosSumI  i_rPosSum
+        ,   string  i_sVAT_Sum
+        ,   string  i_sSum_Net
+        ,   string  i_sSum_Gross
+        )
+        {
+            string[] saKeys = new string[]
+            {
+                m_sUST_SUMME
+            ,   m_sSUMME_NETTO
+            ,   m_sSUMME_BRUTTO
+            };
+
+            string[] saValues = new string[]
+            {
+                i_sVAT_Sum
+            ,   i_sSum_Net
+            ,   i_sSum_Gross
+            };
+
+            bool bRet = SQLAnywhereQuerys.RowUpdate(m_sTablePOS_SUM, null, null, saKeys, saValues, GetWhereVAT(i_rPosSum));
+
+            this.Refresh(false);
+
+            return bRet;
+        }
+
+        /// <summary>
+        /// Delete the record with the VAT rate of i_rPosSum
+        /// </summary>
+        /// <param name="i_rPosSum"></param>
+        /// <returns></returns>
+        public bool Delete(ReceiptPosSumI i_rPosSum)
+        {
+            bool bRet = SQLAnywhereQuerys.RowDelete(m_sTablePOS_SUM, null, null, GetWhereVAT(i_rPosSum));
+
+            this.Refresh(false);
+
+            return bRet;
+        }
+
+        private string[] GetWhereVAT(ReceiptPosSumI i_rPosSum)
+        {
+            return new string[]
+            {
+                m_saTableWHERE[0]
+            ,   m_saTableWHERE[1]
+            ,   m_sUST_SATZ + "='" + EscapeSql(i_rPosSum.GetVAT_Percent()) + "'"
+            };
+        }
     }
 }

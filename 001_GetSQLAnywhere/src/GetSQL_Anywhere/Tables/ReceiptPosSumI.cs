@@ -18,5 +18,25 @@ namespace DortaNex.Tables
         {
         }
 
+        public string GetVAT_Percent()
+        {
+            return GetFieldValue(ReceiptPosSum.m_sUST_SATZ);
+        }
+
+        public string GetVAT_Sum()
+        {
+            return GetFieldValue(ReceiptPosSum.m_sUST_SUMME);
+        }
+
+        public string GetSum_Net()
+        {
+            return GetFieldValue(ReceiptPosSum.m_sSUMME_NETTO);
+        }
+
+        public string GetSum_Gross()
+        {
+            return GetFieldValue(ReceiptPosSum.m_sSUMME_BRUTTO);
+        }
+
     }
 }
