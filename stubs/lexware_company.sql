@@ -185,6 +185,13 @@ CREATE TABLE FK_Kunde (
 	bInaktiv INTEGER DEFAULT 0
 );
 
+-- Kassen: je Kasse der Arbeitsplatz (Computername), an dem sie kassiert
+CREATE TABLE FK_Kasse (
+	lID INTEGER PRIMARY KEY,
+	szBezeichnung VARCHAR(80) COLLATE NOCASE,
+	szArbeitsplatz VARCHAR(80) COLLATE NOCASE
+);
+
 -- Kassenjournal: ein Eintrag je Kassenbeleg (AuftragsKennung 16)
 CREATE TABLE FK_KassenJournal (
 	lNr INTEGER PRIMARY KEY,

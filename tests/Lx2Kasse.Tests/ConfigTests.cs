@@ -33,7 +33,7 @@ namespace Lx2Kasse.Tests
 
 		public ConfigTests()
 		{
-			// keep what an earlier test left in the key
+			// where the tests run on the machine's registry, a configuration there is kept and restored afterwards
 			using (RegistryKey l_rKey = Registry.LocalMachine.OpenSubKey(m_sREG_KEY))
 			{
 				if (l_rKey != null)
@@ -172,10 +172,12 @@ namespace Lx2Kasse.Tests
 			Assert.Equal("neu", l_dlgLogin._GetDbLoginPassword());
 
 			fConfigLxDbUser l_dlgUser = new fConfigLxDbUser();
-			l_dlgUser._SetUser("Supervisor", null);
 			Assert.Equal(DialogResult.Cancel, Run(l_dlgUser, () => Get<Button>(l_dlgUser, "bCancel").PerformClick()));
+			l_dlgUser = new fConfigLxDbUser();
+			l_dlgUser._SetUser("Supervisor", null);
 			Assert.Equal(DialogResult.OK, Run(l_dlgUser, () =>
 			{
+				Assert.Equal("Supervisor", Get<TextBox>(l_dlgUser, "tbUserName").Text);
 				Get<TextBox>(l_dlgUser, "tbUserName").Text = " Kasse ";
 				Get<TextBox>(l_dlgUser, "tbPassword").Text = "Geheim";
 				Get<Button>(l_dlgUser, "bOk").PerformClick();
@@ -227,7 +229,7 @@ namespace Lx2Kasse.Tests
 			{
 				Get<TextBox>(l_dlg, "tbSearch").Text = "SCHOR";
 				Get<Button>(l_dlg, "bSearch").PerformClick();
-				Assert.Equal(1, Get<ListView>(l_dlg, "lvArticles").Items.Count);
+				Assert.Single(Get<ListView>(l_dlg, "lvArticles").Items);
 				Get<Button>(l_dlg, "bOk").PerformClick();
 			}));
 			Assert.Equal(KV("3", "Apfelschorle"), l_dlg.m_kvArticle);
@@ -247,11 +249,218 @@ namespace Lx2Kasse.Tests
 
 		#endregion
 
+		#region xLx
+
+		private const string m_sLX_MAIN =
+			"INSERT INTO FK_Firmen_LXG (szName, szPath, szDBVersion) VALUES ('Cafe Mueller', 'F1', '22.03.00.0045');" +
+			"INSERT INTO stub_logins (user, password) VALUES ('_login_', '');";
+
+		private const string m_sLX_F1 =
+			"INSERT INTO stub_logins (user, password) VALUES ('Supervisor', '');" +
+			"INSERT INTO FK_Artikel (SheetNr, ArtikelNr, Bezeichnung, Matchcode) VALUES (1, 'PF-15', 'Pfand 0,15', 'PFAND'), (2, 'GS', 'Gutschein', 'GUTSCHEIN'), (3, 'K-1', 'Kaffee', 'KAFFEE');" +
+			"INSERT INTO FK_Kasse (lID, szBezeichnung, szArbeitsplatz) VALUES (1, 'Theke', 'KASSE-PC'), (2, 'Laden', 'BUERO');" +
+			"INSERT INTO FK_Lager (lId, Name, bInaktiv) VALUES (1, 'Hauptlager', 0), (2, 'Alt', 1), (3, 'Kasse', 0);" +
+			"INSERT INTO LX_KOSTENSTELLE (lID_Kostenstelle, szBezeichnung, bStillgelegt) VALUES (1, 'Laden', 0), (2, 'Alt', 1);" +
+			"INSERT INTO FK_Freifelder (lKennung, lIndex, szBezeichnung) VALUES (3, 2, 'Pfand'), (3, 5, 'Pfand zurück'), (1, 1, 'Kunde');" +
+			"INSERT INTO FK_Warengruppe (WarengrpNr, Parent, Bezeichnung, Bezeichnung_kurz) VALUES (1, 0, 'Getränke', 'GET'), (2, 1, 'Getränke im Haus', 'GET_19'), (3, 1, 'Säfte', 'SAFT'), (4, 0, 'Speisen', 'SPEI');";
+
+		private void CreateLexware(string i_sExtraSql)
+		{
+			m_rDb.CreateDatabase("LXOffice", "lexware_main.sql", m_sLX_MAIN);
+			m_rDb.CreateDatabase("F1", "lexware_company.sql", m_sLX_F1 + i_sExtraSql);
+			xLx.LxResetDbCredentials();
+			xLx.SetLX_VERSION_YEAR("2022");
+		}
+
+		private static void CloseLexware()
+		{
+			xLx.LxResetDbCredentials();
+			xLx.SetLXG_FIRMA(null);
+			xLx.CloseDBConnection();
+		}
+
+		// Kassenbelege in Lexware: Fremdbeleg-Nr. = Kennung der Kassenfirma + Beleg-Nr. der Kasse
+		private static string LxReceipts(params string[] i_saForeignIDs)
+		{
+			return string.Concat(i_saForeignIDs.Select((l_sID, i) =>
+				"INSERT INTO FK_Auftrag (AuftragsNr, AuftragsKennung, szFremdBelegNr, szFremdBelegNrStorno) VALUES ('" + (i + 1) + "', 16, '"
+				+ l_sID.Split('/')[0] + "', " + (l_sID.Contains("/") ? "'" + l_sID.Split('/')[1] + "'" : "NULL") + ");"));
+		}
+
+		[Fact]
+		public void LookupsReadTheLexwareCompany()
+		{
+			CreateLexware(
+				"INSERT INTO FK_Config (lID, szName, lState) VALUES (1200, 'Zahlung_EC', 1360);" +
+				LxReceipts("CAFE1", "CAFE2/CAFE1", "BAR7") +
+				"INSERT INTO FK_Auftrag (AuftragsNr, AuftragsKennung, szFremdBelegNr) VALUES ('9', 0, 'CAFE9');");   // no receipt
+			Assert.True(xLx.SetLXG_FIRMA("F1"));
+			try
+			{
+				Assert.Equal(new[] { KV("1", "Theke") }, xLx.RegistersGetByCompName("kasse-pc"));
+				Assert.Empty(xLx.RegistersGetByCompName("ANDERER"));
+
+				Assert.Equal(new[] { "PF-15", "Pfand 0,15" }, xLx.ProductGetShort("PF-15"));
+				Assert.Null(xLx.ProductGetShort("PF-99"));
+				Assert.Null(xLx.ProductGetShort(null));
+				Assert.Equal(new[] { KV("GS", "Gutschein"), KV("PF-15", "Pfand 0,15") }, xLx.ProductsSearch("N"));
+				Assert.Equal(new[] { KV("K-1", "Kaffee") }, xLx.ProductsSearch("k-"));
+
+				Assert.Equal(new[] { KV("1", "Hauptlager"), KV("3", "Kasse") }, xLx.StocksGetAll2018());
+				Assert.Equal("Kasse", xLx.StockGetNameById2018("3"));
+				Assert.Null(xLx.StockGetNameById2018("9"));
+
+				Assert.Equal(KV("1", "Laden"), xLx.CostCenterGetById("1"));
+				Assert.Null(xLx.CostCenterGetById("2").Key);   // retired
+				Assert.Equal(new[] { KV("0", "<keine>"), KV("1", "Laden") }, xLx.CostCenterGetAllID_Names());
+
+				Assert.Equal(new[] { KV("2", "Pfand"), KV("5", "Pfand zurück") }, xLx.GetCustomFieldsArticle());
+				Assert.True(xLx.HasCustomFieldArticle(5));
+				Assert.False(xLx.HasCustomFieldArticle(1));   // a customer field
+
+				// EC only with its account, credit cards without theirs
+				Assert.Equal(new[] { "1", "2", "4", "5" }, xLx.PaymentModesGetAll().Select(l_kv => l_kv.Key).ToArray());
+
+				// the in-house VAT group below "Getränke" is shown without a key (no checkbox)
+				Assert.Equal(new[] { KV("1", "Getränke"), KV("4", "Speisen") }, xLx.GetArticleGroupChildren("0"));
+				Assert.Equal(new[] { KV("", "Getränke im Haus"), KV("3", "Säfte") }, xLx.GetArticleGroupChildren("1", true));
+				Assert.Empty(xLx.GetArticleGroupChildren("3", true));
+
+				Assert.Equal(1, xLx.ReceiptGetCountForeign("CAFE", false));
+				Assert.Equal(1, xLx.ReceiptGetCountForeign("CAFE", true));   // the cancellation
+				Assert.Equal(0, xLx.ReceiptGetCountForeign("TEE", false));
+				Assert.Equal(2, xLx.ReceiptGetCountProbablyForeign(false));
+				Assert.Equal(1, xLx.ReceiptGetCountProbablyForeign(true));
+			}
+			finally
+			{
+				CloseLexware();
+			}
+			Assert.Equal(-1, xLx.ReceiptGetCountProbablyForeign(false));   // no database
+		}
+
+		#endregion
+
+		#region fConfig
+
+		// "Firma setzen": the register's company becomes the prefix of the receipt numbers in Lexware and its last receipt
+		// the start receipt; what is already in Lexware is counted first (no / some / all receipts of the register).
+		[Theory]
+		[InlineData("", "Noch keine Belege dieser Firma (CAFEMUELLE) im Lexware-Mandanten gefunden.\nEs sind vermutlich keine Probleme zu erwarten.")]
+		[InlineData("CAFEMUELLE1,CAFEMUELLE2,ALTFIRMA5", "Anzahl der Belege ist unterschiedlich.")]
+		[InlineData("CAFEMUELLE1,CAFEMUELLE2,CAFEMUELLE3/CAFEMUELLE2", "Anzahl der Belege ist gleich.")]
+		public void SetCompanyCountsTheReceiptsAlreadyInLexware(string i_sLxReceipts, string i_sInfo)
+		{
+			CreateLexware(i_sLxReceipts == "" ? "" : LxReceipts(i_sLxReceipts.Split(',')));
+			m_rDb.CreateDatabase("gastrosoft", "register.sql",
+				"INSERT INTO company (FIRMA) VALUES ('Cafe Mueller');" +
+				"INSERT INTO terminals (TERMINALNAME) VALUES ('Kasse 1'), ('Theke');" +
+				"INSERT INTO receipt (AMOUNT, ID_TERMINAL, CANCELED) VALUES (1, 1, 0), (2, 1, 0), (3, 1, 1);");
+			Config l_rConfig = new Config();
+			l_rConfig.m_sLx_Company = "F1";
+			l_rConfig.m_eRg_Type = eRegisterType.Gastrosoft;
+			l_rConfig.m_sRg_Sql_Host = "localhost";
+			string l_sMessage;
+			Assert.True(l_rConfig.Write(out l_sMessage));
+
+			// as Program.Main, with a temp folder for the licence files (there is none: unlicensed)
+			string l_sPath = Path.Combine(Path.GetTempPath(), "Lx2KasseConfig");
+			Directory.CreateDirectory(l_sPath);
+			global::Xlicense.Xlicense.Setup(Program.m_sPROGRAM_ID, Program.m_sVERSION, Program.m_sVERSION_LX_YEAR + "-" + Program.m_sVERSION,
+				l_sPath, l_sPath, Program.m_sURL_LICENSE_AUTO, Program.m_sURL_LICENSE_MANUAL, Program.m_sURL_UPDATE);
+
+			using (MessageBoxAnswers l_rAnswers = new MessageBoxAnswers())
+			using (fConfig l_fConfig = new fConfig())
+			{
+				try
+				{
+					l_fConfig.Show();
+					Application.DoEvents();   // Shown: reads the configuration, logs in to F1
+					Assert.Empty(l_rAnswers.m_saTexts);
+
+					Call(l_fConfig, "bRgCompany_Click");
+					string l_sTexts = string.Join("\n", l_rAnswers.m_saTexts);
+					Assert.Contains(i_sInfo, l_sTexts);
+					Assert.Contains("Mandantenkennung: 'CAFEMUELLE'\nund Startbelegnummer: 3\n", l_sTexts);
+					Assert.Equal("CAFEMUELLE", Get<Label>(l_fConfig, "lRgCompany").Text);
+					Assert.Equal("CAFEMUELLE", l_fConfig.m_rConfig.GetCompanyNameByType(eRegisterType.Gastrosoft));
+					Assert.Equal(3, l_fConfig.m_rConfig.GetCompanyIdByType(eRegisterType.Gastrosoft));
+
+					// saving: the register's terminal is required
+					l_rAnswers.m_saTexts.Clear();
+					Call(l_fConfig, "bOk_Click");
+					Assert.Equal(new[] { "Sie müssen für diese Kasse ein Terminal der Kassensoftware auswählen!" }, l_rAnswers.m_saTexts);
+					ComboBox l_cbTerminal = Get<ComboBox>(l_fConfig, "cbTerminal");
+					Call(l_fConfig, "cbTerminal_DropDown", l_cbTerminal);
+					l_cbTerminal.SelectedIndex = 1;
+					Call(l_fConfig, "bOk_Click");
+					Assert.True(l_fConfig.IsDisposed);
+				}
+				finally
+				{
+					CloseLexware();
+					xPOS_GS.ClearCache();
+				}
+			}
+
+			Config l_rRead = new Config();
+			Assert.True(l_rRead.Read());
+			Assert.Equal("CAFEMUELLE", l_rRead.m_sRg_Company);
+			Assert.Equal("CAFEMUELLE", l_rRead.GetCompanyNameByType(eRegisterType.Gastrosoft));
+			Assert.Equal(3, l_rRead.GetCompanyIdByType(eRegisterType.Gastrosoft));
+			Assert.Equal(2, l_rRead.GetTerminalID());
+			Assert.Equal("Theke", l_rRead.m_sRg_Terminal_Name);
+			Assert.Equal("F1", l_rRead.m_sLx_Company);
+		}
+
+		#endregion
+
 		#region Hilfen
 
 		private static KeyValuePair<string, string> KV(string i_sKey, string i_sValue)
 		{
 			return new KeyValuePair<string, string>(i_sKey, i_sValue);
+		}
+
+		private static void Call(Form i_rForm, string i_sHandler, object i_rSender = null)
+		{
+			i_rForm.GetType().GetMethod(i_sHandler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(i_rForm, new object[] { i_rSender, EventArgs.Empty });
+		}
+
+		// Answers every message box (Yes where asked, else OK) and notes its text; cancels any other modal dialog.
+		private sealed class MessageBoxAnswers : IDisposable
+		{
+			public List<string> m_saTexts = new List<string>();
+			private Timer m_rTimer = new Timer();
+
+			public MessageBoxAnswers()
+			{
+				m_rTimer.Interval = 50;
+				m_rTimer.Tick += (sender, e) =>
+				{
+					foreach (Form l_rForm in Application.OpenForms.Cast<Form>().ToArray())
+					{
+						Type l_tForm = l_rForm.GetType();
+						if (l_tForm.Name == "MessageBoxForm")
+						{
+							m_saTexts.Add((string)l_tForm.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(l_rForm));
+							MessageBoxButtons l_eButtons = (MessageBoxButtons)l_tForm.GetField("msgbox_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(l_rForm);
+							l_rForm.DialogResult = l_eButtons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
+						}
+						else if (l_rForm.Modal)
+						{
+							m_saTexts.Add("Dialog: " + l_rForm.Text);
+							l_rForm.DialogResult = DialogResult.Cancel;
+						}
+					}
+				};
+				m_rTimer.Start();
+			}
+
+			public void Dispose()
+			{
+				m_rTimer.Dispose();
+			}
 		}
 
 		private static T Get<T>(Form i_rForm, string i_sName) where T : Control

@@ -182,8 +182,7 @@ namespace DortaNex
 		{
 			try
 			{
-				SQLAnywhereConnection.CheckDatabaseConnection(SQLAnywhereConnection.GetConnectionString(
-					SQLAnywhereConnData.m_sSA_DATABASE_MAIN, SQLAnywhereConnData.m_sSA_LOGIN_USER, ""));
+				SQLAnywhereConnection.CheckDatabaseConnection(SQLAnywhereConnection.GetConnectionStringMain(""));
 				return false;
 			}
 			catch (Exception e)
@@ -281,7 +280,14 @@ namespace DortaNex
 		{
 			try
 			{
-				SQLAnywhereConnection.Open(m_sLXG_FIRMA == null).Dispose();
+				if (m_sLXG_FIRMA == null)
+				{
+					SQLAnywhereConnection.CheckDatabaseConnection(SQLAnywhereConnection.GetConnectionStringMain(SQLAnywhereConnData.m_sSA_LoginPassword));
+				}
+				else
+				{
+					SQLAnywhereConnection.Open(false).Dispose();
+				}
 			}
 			catch (Exception e)
 			{

@@ -99,6 +99,7 @@ namespace POS_Lx
             string sCompany = m_fConfig.m_rConfig.m_sLx_Company;
             if (MessageBox.Show("2018 Lagerbestand " + (i_bFix ? "korrigieren" : "prüfen") + " für Firma: " + sCompany, "Frage", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
+                xLx.SetStockId2018(m_fConfig.m_rConfig.m_sLx_Reg_Stock_No);
                 string[] sa = xLx.StockAmount2018_Repair();
                 MessageBox.Show(string.Join("\n", sa));
             }

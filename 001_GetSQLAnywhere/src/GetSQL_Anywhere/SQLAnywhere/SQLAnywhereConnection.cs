@@ -29,6 +29,13 @@ namespace DortaNex.SQLAnywhere
 		}
 
 
+		// Hauptdatenbank mit dem festen Benutzer und dem (verschlüsselten) Datenbank-Kennwort
+		public static string GetConnectionStringMain(string i_sLoginPassword)
+		{
+			return GetConnectionString(SQLAnywhereConnData.m_sSA_DATABASE_MAIN, SQLAnywhereConnData.m_sSA_LOGIN_USER, i_sLoginPassword);
+		}
+
+
 		public static void CheckDatabaseConnection(string i_sConnectionString)
 		{
 			using (SAConnection cn = new SAConnection(i_sConnectionString))
@@ -53,10 +60,7 @@ namespace DortaNex.SQLAnywhere
 			m_sSQLConnectionString = null;
 			IsConnectedDatabase = false;
 
-			string sConnectionString = GetConnectionString(
-				SQLAnywhereConnData.m_sSA_DATABASE_MAIN,
-				SQLAnywhereConnData.m_sSA_LOGIN_USER,
-				SQLAnywhereConnData.m_sSA_LoginPassword);
+			string sConnectionString = GetConnectionStringMain(SQLAnywhereConnData.m_sSA_LoginPassword);
 			if (!Check(sConnectionString))
 			{
 				return false;
