@@ -59,7 +59,7 @@ namespace DortaNex.Tables
             {
                 foreach (CustomerI rT in rL_Rows)
                 {
-                    saaCustomers.Add(new string[] { rT.IsInactive() ? "" : "1", rT.GetCustomerNo(), rT.GetTitle(),
+                    saaCustomers.Add(new string[] { rT.IsInactive() ? "1" : "", rT.GetCustomerNo(), rT.GetTitle(),
                         rT.GetLastname(), rT.GetFirstname(), rT.GetCompanyName(), rT.GetStreet(), rT.GetStreetNo(),
                         rT.GetZipcode(), rT.GetCity(), rT.GetCountry(), rT.GetTel(), rT.GetMobile(), rT.GetFax(),
                         rT.GetEmail(), rT.GetTaxID() });
