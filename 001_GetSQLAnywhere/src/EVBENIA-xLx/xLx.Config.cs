@@ -16,9 +16,6 @@ namespace DortaNex
 		private const string m_sKASSE_BEZEICHNUNG = "szBezeichnung";
 		private const string m_sKASSE_ARBEITSPLATZ = "szArbeitsplatz";
 
-		// Kennung der Warengruppe mit dem Steuersatz im Haus: Kurzbezeichnung der Warengruppe + "_19"
-		private const string m_sARTICLE_GROUP_DUMMY_19 = "_19";
-
 		// Kassen dieses Arbeitsplatzes: Key = ID, Value = Bezeichnung
 		public static KeyValuePair<string, string>[] RegistersGetByCompName(string i_sComputerName)
 		{
@@ -145,9 +142,10 @@ namespace DortaNex
 		{
 			List<KeyValuePair<string, string>> l_lGroups = new List<KeyValuePair<string, string>>();
 			ArticleGroupI l_rParent = i_bSub ? ArticleGroup.GetInstance().GetByID(i_sParentID) : null;
+			ArticleGroupI l_rDummy19 = l_rParent != null ? l_rParent.GetChildDummy_19() : null;
 			foreach (ArticleGroupI l_rGroup in ArticleGroup.GetInstance().GetByParent(i_sParentID))
 			{
-				if (l_rParent != null && l_rGroup.GetNameShort() == l_rParent.GetNameShort() + m_sARTICLE_GROUP_DUMMY_19)
+				if (l_rDummy19 != null && l_rGroup.GetID() == l_rDummy19.GetID())
 				{
 					l_lGroups.Add(new KeyValuePair<string, string>("", l_rGroup.GetName()));
 				}

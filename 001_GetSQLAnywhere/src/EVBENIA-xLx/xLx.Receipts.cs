@@ -217,12 +217,12 @@ namespace DortaNex
 		// Kunde: Key = Kundennummer in Lexware (null, falls unbekannt), Value = Matchcode
 		public static KeyValuePair<string, string> GetCustomer(string i_sCustomerNo)
 		{
-			CustomerI l_rCustomer = (CustomerI)new Customer().GetByField(Customer.m_sKUNDEN_NR, i_sCustomerNo);
+			CustomerI l_rCustomer = new Customer().GetByCustomerNo(i_sCustomerNo);
 			if (l_rCustomer == null)
 			{
 				return new KeyValuePair<string, string>(null, null);
 			}
-			return new KeyValuePair<string, string>(l_rCustomer.GetCustomerNo(), l_rCustomer.GetFieldValue(Customer.m_sMATCHCODE));
+			return new KeyValuePair<string, string>(l_rCustomer.GetCustomerNo(), l_rCustomer.GetMatchcode());
 		}
 
 		// Artikel: Key = Artikelnummer, Value = Bezeichnung ("" falls unbekannt)

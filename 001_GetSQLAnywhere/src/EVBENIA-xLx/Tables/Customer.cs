@@ -48,7 +48,7 @@ namespace DortaNex.Tables
         }
 
 
-        // Alle Kunden: {aktiv ("1" oder ""), KundenNr, Anrede, Name, Vorname, Firma, Strasse, HausNr, Plz, Ort, Land, Tel, Mobil, Fax, Email, UStId}
+        // Alle Kunden: {inaktiv ("1" oder ""), KundenNr, Anrede, Name, Vorname, Firma, Strasse, HausNr, Plz, Ort, Land, Tel, Mobil, Fax, Email, UStId}
         // (ab Index 1 die Felder von LorraTra.Tables.Customers.Insert)
         public string[][] GetAllFullData()
         {

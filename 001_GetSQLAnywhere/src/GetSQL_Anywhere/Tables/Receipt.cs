@@ -53,7 +53,7 @@ namespace DortaNex.Tables  // FK_Auftrag (Kassenbelege)
             m_saTableWHERE = new string[]
             {
                 m_saTableWHERE[0]
-            ,   m_sFREMD_BELEG_NR + " LIKE '" + (i_sCompanyIdentifier ?? "").Replace("'", "''") + "%'"
+            ,   m_sFREMD_BELEG_NR + " LIKE '" + SqlText.Escape(i_sCompanyIdentifier ?? "") + "%'"
             };
         }
 

@@ -39,23 +39,13 @@ namespace DortaNex.Tables  // FK_AuftragPos
         {
             m_saTableWHERE = new string[]
             {
-                m_sAUFTRAGS_NR + "='" + EscapeSql(i_sReceiptNo) + "'",
-                m_sAUFTRAGS_KENNUNG + "='" + EscapeSql(i_sReceiptType) + "'"
+                m_sAUFTRAGS_NR + "='" + SqlText.Escape(i_sReceiptNo) + "'",
+                m_sAUFTRAGS_KENNUNG + "='" + SqlText.Escape(i_sReceiptType) + "'"
             };
             m_sTableORDER_BY = m_sLFD_NR;
 
             m_sReceiptNo = i_sReceiptNo;
             m_sReceiptType = i_sReceiptType;
-        }
-
-        /// <summary>
-        /// doubles single quotes for use inside a SQL string literal
-        /// </summary>
-        /// <param name="i_sValue"></param>
-        /// <returns></returns>
-        private static string EscapeSql(string i_sValue)
-        {
-            return i_sValue == null ? null : i_sValue.Replace("'", "''");
         }
 
         /// <summary>
