@@ -146,7 +146,6 @@ namespace DortaNex
 		private const string m_sITSCOPE_MATCHCODE = "ITSCOPE";
 
 		private static string m_sLX_VERSION_YEAR = null;
-		private static string m_sLXG_FIRMA = null;
 		private static Company_LXG_I m_rCompany = null;
 		private static string m_sStockId2018 = null;
 
@@ -242,7 +241,6 @@ namespace DortaNex
 		// false, wenn eine Anmeldung nicht möglich ist (z.B. falsches Kennwort) oder es den Mandanten nicht gibt.
 		public static bool SetLXG_FIRMA(string i_sCompany)
 		{
-			m_sLXG_FIRMA = null;
 			m_rCompany = null;
 			ClearCache();
 
@@ -265,14 +263,13 @@ namespace DortaNex
 			{
 				return false;
 			}
-			m_sLXG_FIRMA = l_rCompany.GetPath();
 			m_rCompany = l_rCompany;
 			return true;
 		}
 
 		public static string GetLXG_FIRMA()
 		{
-			return m_sLXG_FIRMA;
+			return m_rCompany != null ? m_rCompany.GetPath() : null;
 		}
 
 		// wirft eine Ausnahme, wenn die Datenbank (des Mandanten, sonst die Hauptdatenbank) nicht erreichbar ist
@@ -280,7 +277,7 @@ namespace DortaNex
 		{
 			try
 			{
-				if (m_sLXG_FIRMA == null)
+				if (m_rCompany == null)
 				{
 					SQLAnywhereConnection.CheckDatabaseConnection(SQLAnywhereConnection.GetConnectionStringMain(SQLAnywhereConnData.m_sSA_LoginPassword));
 				}

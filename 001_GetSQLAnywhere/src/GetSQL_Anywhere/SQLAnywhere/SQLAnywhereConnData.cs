@@ -21,9 +21,6 @@ namespace DortaNex.SQLAnywhere
 		public static string m_sSA_User = null;
 		public static string m_sSA_Password = null;
 
-		// Datenbank des Mandanten (null: nur Hauptdatenbank)
-		public static string m_sSA_Database = null;
-
 		public static void SetLoginPassword(string i_sEncryptedPassword)
 		{
 			m_sSA_LoginPassword = i_sEncryptedPassword ?? "";

@@ -15,8 +15,6 @@ namespace DortaNex.SQLAnywhere
 		public static string m_sSQLConnectionStringMain;
 		public static string m_sSQLConnectionString;
 
-		public static bool IsConnectedDatabase;
-
 
 		public static string GetConnectionString(string i_sDatabase, string i_sUser, string i_sPassword)
 		{
@@ -58,7 +56,6 @@ namespace DortaNex.SQLAnywhere
 		{
 			m_sSQLConnectionStringMain = null;
 			m_sSQLConnectionString = null;
-			IsConnectedDatabase = false;
 
 			string sConnectionString = GetConnectionStringMain(SQLAnywhereConnData.m_sSA_LoginPassword);
 			if (!Check(sConnectionString))
@@ -74,7 +71,6 @@ namespace DortaNex.SQLAnywhere
 		public static bool SetSQLConnection(string i_sDatabase)
 		{
 			m_sSQLConnectionString = null;
-			IsConnectedDatabase = false;
 
 			string sUser = SQLAnywhereConnData.m_sSA_User;
 			if (string.IsNullOrEmpty(sUser))
@@ -87,8 +83,6 @@ namespace DortaNex.SQLAnywhere
 				return false;
 			}
 			m_sSQLConnectionString = sConnectionString;
-			SQLAnywhereConnData.m_sSA_Database = i_sDatabase;
-			IsConnectedDatabase = true;
 			return true;
 		}
 
