@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DortaNex;
@@ -14,7 +13,7 @@ namespace Lx2Kasse.Tests
 {
 	public class StartTests
 	{
-		// Job 1 and 2: the main window comes up; a registered command message handed to its WndProc is acted on.
+		// Job 1 and 2: the main window comes up; the registered command message that SingleInstance posts closes it.
 		[Fact]
 		public void MainWindowShowsAndExitsOnRegisteredMessage()
 		{
@@ -34,9 +33,12 @@ namespace Lx2Kasse.Tests
 			Assert.Equal(7, new[] { SingleInstance.WM_SHOWFIRSTINSTANCE, SingleInstance.WM_SHOWCONFIG, SingleInstance.WM_EXIT,
 				SingleInstance.WM_ARTICLES, SingleInstance.WM_ARTICLES_FULL, SingleInstance.WM_RECEIPTS, SingleInstance.WM_CUSTOMERS }.Distinct().Count());
 
-			Message l_rMessage = Message.Create(l_fMain.Handle, SingleInstance.WM_EXIT, IntPtr.Zero, IntPtr.Zero);
-			typeof(fMain).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_fMain, new object[] { l_rMessage });
-			Application.DoEvents();
+			SingleInstance.Exit();   // as "Lx2Kasse.exe exit": posted to every window through the user32 stand-in
+			for (int i = 0; i < 200 && !l_fMain.IsDisposed; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(25);
+			}
 
 			Assert.True(l_fMain.IsDisposed);
 		}
