@@ -194,6 +194,9 @@ namespace Lx2Kasse.Tests
 			Assert.Equal(DialogResult.OK, Run(l_dlgModes, () =>
 			{
 				ComboBox[] l_aChoice = Get<Panel>(l_dlgModes, "pModes").Controls.OfType<ComboBox>().ToArray();
+				Label[] l_aRegister = Get<Panel>(l_dlgModes, "pModes").Controls.OfType<Label>().ToArray();
+				Assert.Equal(new[] { "Bar", "EC", "Lieferung" }, l_aRegister.Select(l_l => l_l.Text).ToArray());
+				Assert.All(l_aRegister, l_l => Assert.True(l_l.Height >= l_l.PreferredHeight));   // high enough to draw its text
 				Assert.Equal("Versand", ((KeyValuePair<string, string>)l_aChoice[1].SelectedItem).Value);
 				l_aChoice[2].SelectedIndex = 3;
 				Get<Button>(l_dlgModes, "bOk").PerformClick();

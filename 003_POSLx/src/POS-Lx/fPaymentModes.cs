@@ -28,9 +28,8 @@ namespace POS_Lx
 			foreach (KeyValuePair<string, string> l_kvRegister in i_aRegisterModes)
 			{
 				Label l_rLabel = new Label();
-				l_rLabel.AutoEllipsis = true;
+				l_rLabel.AutoSize = true;
 				l_rLabel.Location = new Point(3, l_iTop + 3);
-				l_rLabel.Size = new Size(150, 13);
 				l_rLabel.Text = l_kvRegister.Value;
 
 				ComboBox l_rComboBox = new ComboBox();
