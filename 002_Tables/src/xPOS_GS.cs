@@ -263,6 +263,7 @@ namespace LorraTra
 		{
 			bool bOk = m_rT_Company.Update(i_sName);
 			m_sCompanyName = null;
+			m_sCompanyIdentifier = null;
 			return bOk;
 		}
 

@@ -153,7 +153,7 @@ namespace LorraTra.MS_SQL
                     string sInsert = "INSERT INTO " + i_sTable + " (" + sCols + ") VALUES (" + sVals + ")";
                     SqlCommand cmd = new SqlCommand(sInsert, cn);
                     for (int iCol = 0; iCol < i_saCols.Length; iCol++)
-                    { cmd.Parameters.Add("@" + i_saCols[iCol], SqlDbType.VarChar).Value = i_saValues[iCol]; }
+                    { cmd.Parameters.Add("@" + i_saCols[iCol], SqlDbType.VarChar).Value = (object)i_saValues[iCol] ?? System.DBNull.Value; }
 
                     cmd.CommandType = CommandType.Text;
                     cmd.ExecuteNonQuery();

@@ -63,7 +63,12 @@ namespace System.Data.SqlClient
 			l_rCmd.CommandText = Translate(m_sCommandText);
 			foreach (SqlParameter l_rParam in m_rParameters.GetAll())
 			{
-				l_rCmd.Parameters.Add(new SqliteParameter(l_rParam.ParameterName, l_rParam.Value ?? DBNull.Value));
+				// As SQL Server: a parameter whose Value is null (not DBNull) is not sent.
+				if (l_rParam.Value == null)
+				{
+					throw new InvalidOperationException("Die parametrisierte Abfrage erwartet den Parameter '" + l_rParam.ParameterName + "', der nicht bereitgestellt wurde.");
+				}
+				l_rCmd.Parameters.Add(new SqliteParameter(l_rParam.ParameterName, l_rParam.Value));
 			}
 			return l_rCmd;
 		}

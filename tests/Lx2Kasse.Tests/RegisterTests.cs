@@ -129,6 +129,12 @@ namespace Lx2Kasse.Tests
 			Assert.True(xPOS_GS.ProductDelete("2"));
 			Assert.Equal(new[] { Kv("1", "A-100") }, xPOS_GS.ProductsGetAllID_ArticleNo());
 			Assert.Empty(m_rHandler.m_saErrors);
+
+			// A null value is inserted as NULL; DeleteMissing on a table without a filter deletes what is not wanted.
+			Assert.True(SQLQuerys.RowInsert("products", new[] { "PRODUCT_NR", "EAN" }, new[] { "A-400", null }));
+			Assert.Equal(new[] { "A-400", null }, Query("SELECT PRODUCT_NR, EAN FROM products WHERE ID = 3")[0]);
+			Assert.Equal(new[] { "A-400" }, new LorraTra.Tables.Product().DeleteMissing("PRODUCT_NR", new[] { "A-100" }, new[] { "A-100", "A-400" }));
+			Assert.Equal(new[] { "A-100" }, Query("SELECT PRODUCT_NR FROM products").Select(r => r[0]));
 		}
 
 		[Fact]

@@ -367,8 +367,8 @@ namespace LorraTra.Tables
 		public string[] DeleteMissing(string i_sKeyName, string[] i_saNewIDs, string[] i_saOldIDs)
 		{
 			// Copy filter and match for "except" function:
-			string[] saWHERE_ByFilterExceptThis = new string[m_saTableWHERE.Length + 1];
-			for (int i = 0; i < m_saTableWHERE.Length; i++)
+			string[] saWHERE_ByFilterExceptThis = new string[(m_saTableWHERE?.Length ?? 0) + 1];
+			for (int i = 0; i < (m_saTableWHERE?.Length ?? 0); i++)
 			{
 				saWHERE_ByFilterExceptThis[i] = m_saTableWHERE[i];
 			}

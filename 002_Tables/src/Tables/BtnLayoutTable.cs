@@ -64,7 +64,9 @@ namespace LorraTra.Tables {
 			if (design != null) {
 				string[] saFields = new string[] {m_sLAYER};
 				string[] saData = new string[] {sLAYERS};
-				SQLQuerys.RowUpdate(m_sTableBtnLayout, m_sID, design.GetID(), saFields, saData, null);
+				if (!SQLQuerys.RowUpdate(m_sTableBtnLayout, m_sID, design.GetID(), saFields, saData, null)) {
+					return false;
+				}
 				Refresh(false);
 			}
 			//Has insert/update worked?

@@ -127,7 +127,9 @@ namespace LorraTra.Tables {
 				//Update existing button:
 				string[] saFields = new string[] {m_sID_CAT, m_sID_TERMINAL};
 				string[] saData = new string[] {i_sBtnSubCatID, "0"};
-				SQLQuerys.RowUpdate(m_sTableBtnMapping, m_sID, buttonMapping.GetID(), saFields, saData, null);
+				if (!SQLQuerys.RowUpdate(m_sTableBtnMapping, m_sID, buttonMapping.GetID(), saFields, saData, null)) {
+					return false;
+				}
 				Refresh(false);
 			}
 			//Has insert/update worked?
@@ -146,7 +148,9 @@ namespace LorraTra.Tables {
 				string sROW = i_iRow.ToString();
 				string[] saFields = new string[] {m_sLAYER, m_sCOL, m_sROW};
 				string[] saData = new string[] {sLAYER, sCOL, sROW};
-				SQLQuerys.RowUpdate(m_sTableBtnMapping, m_sID, buttonMapping.GetID(), saFields, saData, null);
+				if (!SQLQuerys.RowUpdate(m_sTableBtnMapping, m_sID, buttonMapping.GetID(), saFields, saData, null)) {
+					return false;
+				}
 				Refresh(false);
 			}
 			//Has insert/update worked?

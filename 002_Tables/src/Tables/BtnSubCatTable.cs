@@ -79,7 +79,9 @@ namespace LorraTra.Tables {
 				//Update existing button:
 				string[] saFields = new string[] {m_sSORT};
 				string[] saData = new string[] {i_iSort.ToString()};
-				SQLQuerys.RowUpdate(m_sTableBtnSubCat, m_sID, buttonSubCat.GetID(), saFields, saData, null);
+				if (!SQLQuerys.RowUpdate(m_sTableBtnSubCat, m_sID, buttonSubCat.GetID(), saFields, saData, null)) {
+					return false;
+				}
 				Refresh(false);
 			}
 			//Has insert/update worked?
