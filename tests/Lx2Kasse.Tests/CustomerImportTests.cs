@@ -68,7 +68,7 @@ namespace Lx2Kasse.Tests
 			foreach (string[] l_arCustomer in xLx.GetCustomersFull())
 			{
 				bool l_bImport = !String.IsNullOrEmpty(l_arCustomer[0]);
-				l_baResults.Add(xPOS_GS.CustomersInsert(l_arCustomer.Skip(1).ToArray(), i_bCreateInactive || !l_bImport));
+				l_baResults.Add(xPOS_GS.CustomersInsert(l_arCustomer.Skip(1).ToArray(), i_bCreateInactive || l_bImport));
 			}
 			return l_baResults;
 		}
@@ -83,7 +83,7 @@ namespace Lx2Kasse.Tests
 		public void ActiveCustomersLandInRegisterInactiveOnlyWhenWanted()
 		{
 			string[][] l_saaCustomers = xLx.GetCustomersFull();
-			Assert.Equal(new[] { "", "1", "" }, l_saaCustomers.Select(r => r[0]));
+			Assert.Equal(new[] { "1", "", "1" }, l_saaCustomers.Select(r => r[0]));
 			Assert.All(l_saaCustomers, r => Assert.Equal(16, r.Length));
 
 			Assert.Equal(new[] { true, true, true }, ImportCustomers(false));

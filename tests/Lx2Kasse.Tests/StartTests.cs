@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DortaNex;
@@ -33,6 +34,12 @@ namespace Lx2Kasse.Tests
 			Assert.Equal(7, new[] { SingleInstance.WM_SHOWFIRSTINSTANCE, SingleInstance.WM_SHOWCONFIG, SingleInstance.WM_EXIT,
 				SingleInstance.WM_ARTICLES, SingleInstance.WM_ARTICLES_FULL, SingleInstance.WM_RECEIPTS, SingleInstance.WM_CUSTOMERS }.Distinct().Count());
 
+			// The worker is paused when the window closes: it must still end.
+			tAutoImport l_rAutoImport = (tAutoImport)typeof(fMain).GetField("m_tAutoImport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(l_fMain);
+			Thread l_tWorker = (Thread)typeof(tAutoImport).GetField("m_tThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(l_rAutoImport);
+			l_rAutoImport.Pause();
+			Thread.Sleep(1500);
+
 			SingleInstance.Exit();   // as "Lx2Kasse.exe exit": posted to every window through the user32 stand-in
 			for (int i = 0; i < 200 && !l_fMain.IsDisposed; i++)
 			{
@@ -41,6 +48,9 @@ namespace Lx2Kasse.Tests
 			}
 
 			Assert.True(l_fMain.IsDisposed);
+			bool l_bWorkerEnded = l_tWorker.Join(0);
+			l_rAutoImport.Continue();   // lets a hanging worker go
+			Assert.True(l_bWorkerEnded);
 		}
 
 		[Fact]

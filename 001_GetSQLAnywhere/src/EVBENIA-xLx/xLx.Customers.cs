@@ -8,7 +8,7 @@ namespace DortaNex
 	{
 		#region Kunden
 
-		// Alle Kunden aus Lexware: [0] nicht leer = inaktiver Kunde (wie bei den Artikeln nur mit "Inaktive anlegen"),
+		// Alle Kunden aus Lexware: [0] nicht leer = aktiver Kunde (inaktive nur mit "Inaktive anlegen"),
 		// ab [1] die Felder für xPOS_GS.CustomersInsert
 		public static string[][] GetCustomersFull()
 		{

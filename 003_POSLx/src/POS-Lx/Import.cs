@@ -1362,9 +1362,9 @@ namespace POS_Lx
 
                     l_arCustomer = l_arCustomer.Skip(1).ToArray();
 
-                    bool l_bImportJup = xPOS_GS.CustomersInsert(l_arCustomer, l_bDeleteCustomer || !l_bImport);
+                    bool l_bImportJup = xPOS_GS.CustomersInsert(l_arCustomer, l_bDeleteCustomer || l_bImport);
 
-                    if (l_bDeleteCustomer || !l_bImport)
+                    if (l_bDeleteCustomer || l_bImport)
                     {
                         string l_sInfo = "Kunde: " + l_arCustomer[0] + " // " + l_arCustomer[4] + " " + l_arCustomer[2] + " " + l_arCustomer[3];
 

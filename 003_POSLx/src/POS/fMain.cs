@@ -360,6 +360,7 @@ namespace POS_Lx {
 			ShowWindow();
 			fConfig l_fConfig = new fConfig();
 			l_fConfig.ShowDialog();
+			l_fConfig.Dispose();
 		}
 		public void ShowInfo(string i_sInfo)
 		{

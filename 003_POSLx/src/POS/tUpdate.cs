@@ -21,7 +21,7 @@ namespace POS_Lx
 		// --- interface ---
 		public void Start()
 		{
-			if (m_tThread != null)
+			if (m_tThread == null)
 			{
 				m_tThread = new Thread(new ThreadStart(this.Run));
 				m_tThread.Start();

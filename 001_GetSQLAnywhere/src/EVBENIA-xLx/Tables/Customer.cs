@@ -48,7 +48,7 @@ namespace DortaNex.Tables
         }
 
 
-        // Alle Kunden: {inaktiv ("1" oder ""), KundenNr, Anrede, Name, Vorname, Firma, Strasse, HausNr, Plz, Ort, Land, Tel, Mobil, Fax, Email, UStId}
+        // Alle Kunden: {aktiv ("1" oder ""), KundenNr, Anrede, Name, Vorname, Firma, Strasse, HausNr, Plz, Ort, Land, Tel, Mobil, Fax, Email, UStId}
         // (ab Index 1 die Felder von LorraTra.Tables.Customers.Insert)
         public string[][] GetAllFullData()
         {
@@ -59,7 +59,7 @@ namespace DortaNex.Tables
             {
                 foreach (CustomerI rT in rL_Rows)
                 {
-                    saaCustomers.Add(new string[] { rT.IsInactive() ? "1" : "", rT.GetCustomerNo(), rT.GetTitle(),
+                    saaCustomers.Add(new string[] { rT.IsInactive() ? "" : "1", rT.GetCustomerNo(), rT.GetTitle(),
                         rT.GetLastname(), rT.GetFirstname(), rT.GetCompanyName(), rT.GetStreet(), rT.GetStreetNo(),
                         rT.GetZipcode(), rT.GetCity(), rT.GetCountry(), rT.GetTel(), rT.GetMobile(), rT.GetFax(),
                         rT.GetEmail(), rT.GetTaxID() });

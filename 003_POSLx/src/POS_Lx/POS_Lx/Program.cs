@@ -363,7 +363,7 @@ namespace POS_Lx
         public void MsgArticles( bool i_bQuick )
         {
             m_fMain.ShowWindowIfNonMinimized();
-            m_bMsgArticles = true; m_bMsgArticles_DoQuick = i_bQuick;
+            m_bMsgArticles_DoQuick = i_bQuick; m_bMsgArticles = true;
             Notify();
         }
         public void MsgReceipts()
@@ -402,7 +402,7 @@ namespace POS_Lx
                     m_bMsgShowConfig = false;
                 }
 
-                while( m_bPaused )
+                while( m_bPaused && m_bActive )
                 {
                     try
                     {
@@ -412,6 +412,8 @@ namespace POS_Lx
 
                 if( m_bMsgArticles )
                 {
+                    bool l_bQuick = m_bMsgArticles_DoQuick;
+                    m_bMsgArticles = false; m_bMsgArticles_DoQuick = false;
                     try
                     {
                         m_fMain.Invoke( m_rShowBalloonTip, "Artikel werden abgeglichen..." );
@@ -420,7 +422,7 @@ namespace POS_Lx
                     Exception eError = null;
                     try
                     {
-                        Import.GetInstance().ImportArticles( m_bMsgArticles_DoQuick );
+                        Import.GetInstance().ImportArticles( l_bQuick );
                     } catch( Exception e ) { eError = e; }
                     if( eError != null )
                     {
@@ -430,10 +432,10 @@ namespace POS_Lx
                         } catch( Exception )
                         { }
                     }
-                    m_bMsgArticles = false; m_bMsgArticles_DoQuick = false;
                 }
                 if( m_bMsgReceipts )
                 {
+                    m_bMsgReceipts = false;
                     try
                     {
                         m_fMain.Invoke( m_rShowBalloonTip, "Belege werden gesucht..." );
@@ -452,10 +454,10 @@ namespace POS_Lx
                         } catch( Exception )
                         { }
                     }
-                    m_bMsgReceipts = false;
                 }
                 if( m_bMsgCustomers )
                 {
+                    m_bMsgCustomers = false;
                     try
                     {
                         m_fMain.Invoke( m_rShowBalloonTip, "Kunden werden gesucht..." );
@@ -474,7 +476,6 @@ namespace POS_Lx
                         } catch( Exception )
                         { }
                     }
-                    m_bMsgCustomers = false;
                 }
 
                 try

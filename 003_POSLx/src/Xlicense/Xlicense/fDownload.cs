@@ -44,6 +44,7 @@ namespace Xlicense
             m_sPathFileDownload = sPathTemp;
 
         // request using async method
+            m_rWeb.Dispose();
             m_rWeb = new WebClient();
 
             m_rWeb.DownloadFileCompleted += OnDownloadCompleted;
@@ -82,8 +83,11 @@ namespace Xlicense
 
         private void                    bCancel_Click(object sender, EventArgs e)
         {
-            if (m_rWeb != null)
+            if (m_rWeb != null && m_rWeb.IsBusy)
             {   m_rWeb.CancelAsync();
+            }
+            else
+            {   Close();
             }
         }
 
@@ -92,6 +96,9 @@ namespace Xlicense
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
+            }
+            if (disposing && m_rWeb != null)
+            {   m_rWeb.Dispose();
             }
             base.Dispose(disposing);
         }

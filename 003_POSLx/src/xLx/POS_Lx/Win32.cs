@@ -22,7 +22,7 @@ namespace POS_Lx.Win32
             sGUID = sGUID.ToLower();
             try
             {
-                Mutex.OpenExisting( sGUID );
+                Mutex.OpenExisting( sGUID ).Dispose();
             } catch
             {
                 bool bCreatedNew;
