@@ -147,6 +147,9 @@ namespace Lx2Kasse.Tests
 			Assert.Equal(new[] { "A-100", "1", "16", "Anna", "3" }, l_raJournal[0].Take(5));
 			Assert.Equal(new[] { -2m, 8m }, l_raJournal[0].Skip(5).Select(Dec));
 			Assert.Equal(new[] { "1", "1", "KASSE-PC" }, Lexware("SELECT COUNT(*), MIN(lZahlungsart), MIN(szKassenNr) FROM FK_KassenJournal")[0]);
+
+			// A receipt table of another register company numbers after all receipts.
+			Assert.Equal("2", new DortaNex.Tables.Receipt("ANDERE").Insert("2022-03-02", null, null, "1", "1", "0", "1", "1", null, null, "Anna", "KASSE-PC", "ANDERE1", null));
 		}
 
 		[Fact]

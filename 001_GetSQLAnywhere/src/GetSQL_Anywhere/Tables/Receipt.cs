@@ -108,7 +108,8 @@ namespace DortaNex.Tables  // FK_Auftrag (Kassenbelege)
         )
         {
             string  sReceiptNo  = null;
-            int     nNo         = SQLAnywhereQuerys.GetMaxID(m_sTableAUFTRAG, m_sAUFTRAGS_NR, m_saTableWHERE) + 1;
+            Receipt rT_All      = new Receipt();    // Belegnummern über alle Kassenbelege, nicht nur die der Firma
+            int     nNo         = SQLAnywhereQuerys.GetMaxID(m_sTableAUFTRAG, m_sAUFTRAGS_NR, rT_All.m_saTableWHERE) + 1;
             if (nNo < 1)
             {
                 nNo = 1;
@@ -116,7 +117,7 @@ namespace DortaNex.Tables  // FK_Auftrag (Kassenbelege)
             for (int i = 0; i < 100; i++)
             {
                 string sNo = nNo.ToString();
-                if (GetByReceiptNo(sNo) == null)
+                if (rT_All.GetByReceiptNo(sNo) == null)
                 {
                     string[] saKeys = new string[]
                     {
