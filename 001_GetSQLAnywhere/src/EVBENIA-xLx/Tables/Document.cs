@@ -87,6 +87,7 @@ namespace DortaNex.Tables
 				string[] sValues = { i_sPath, "Supervisor" };
 				bool b = SQLAnywhereQuerys.RowUpdate( m_sTableDOKUMENT, m_sDOKUMENT_ID, io_sNewID, sColumnNames, sValues );
 				Refresh();
+				if ( !b ) return false;
 			}
 			bReturn = io_sNewID != "-1";
 			return bReturn;

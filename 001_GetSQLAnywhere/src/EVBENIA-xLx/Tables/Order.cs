@@ -37,6 +37,7 @@ namespace DortaNex.Tables
             if ( GetByOrderNo( i_sOrderNo ) == null )
             {
                 sIDUsed = i_sOrderNo;
+                i = SQLAnywhereQuerys.GetMaxID( m_sTableAUFTRAG, m_sAUFTRAGS_NR, GetSQL_WHERE() ); // schlägt sie fehl: ab der nächsten freien Nummer
             }
             if ( sIDUsed == null )
             {

@@ -301,7 +301,7 @@ namespace DortaNex.Tables // Namespace für Tabellen im Mandanten.
                 lPriorities.Add(local_iPriority);
             }
 
-            int[] lAllPrioritiesSorted = lPriorities.ToArray();
+            int[] lAllPrioritiesSorted = lPriorities.Distinct().ToArray();
             Array.Sort(lAllPrioritiesSorted);
 
             int lLastSeenPriority = 0;

@@ -64,7 +64,7 @@ namespace DortaNex.Tables
 
                 // Datenbank kann mit fixen Nummern arbeiten, welche in der Default-Tabelle oder XML-Datei hinterlegt sind
                 KeyValuePair<string, string> lSupplier = xLx.GetIDNextSupplier();
-                if (lSupplier.Key != "" && lSupplier.Value != "" && GetBySupplierNo(lSupplier.Value) == null) mMax = lSupplier.Value;
+                if (lSupplier.Key != "" && lSupplier.Value != "" && GetBySupplierNo(lSupplier.Value) == null) { mMax = lSupplier.Value; int.TryParse(mMax, out iMax); }
                 // Datenbank arbeitet mit aufsteigenden Nummern ohne Restriktionen bezueglich einzelner Kontenklassen
                 if (mMax == null)
                 {
@@ -89,12 +89,13 @@ namespace DortaNex.Tables
                         {
                             xLx.SetIDNextSupplier(mMax);
                             rAccountsCode.Insert(mMax, i_sCompanyName);
-                            break;
+                            return true;
                         }
                     }
                     iMax += 1;
                     mMax = iMax.ToString();
                 }
+                return false;
             }
 
             return true;

@@ -295,6 +295,7 @@ namespace DortaNex.SQLAnywhere
 			}
 			catch (Exception)
 			{
+				throw;   // ein Fehler ist kein "nicht gefunden"
 			}
 
 			if (oData != null && oData.Count > 0)
