@@ -2,11 +2,11 @@ using System;
 
 namespace DortaNex {
 	public class ChangeSerialException : Exception {
-		public ChangeSerialException(string i_sMessage, string i_sArticleNo, string i_sSerialNo, bool i_bPositiveOrNegativeArticle)
+		public ChangeSerialException(string i_sMessage, string i_sArticleNo, string i_sSerialNo, bool i_bPositiveAmount)
 			: base(i_sMessage) {
 			m_sArticleNo = i_sArticleNo;
 			m_sSerialNo = i_sSerialNo;
-			m_bPositiveOrNegativeArticle = i_bPositiveOrNegativeArticle;
+			m_bPositiveAmount = i_bPositiveAmount;
 		}
 
 		// Die Belegposition kennt erst der Aufrufer von SerialNumber.Check
@@ -15,7 +15,7 @@ namespace DortaNex {
 		public string GetReceiptItemId() { return m_sReceiptItemId; }
 
 		// positive Menge (Abgang aus dem Lager, wie StockJournal.m_sTYPE_TAKE_STOCK): die Seriennummer muss frei sein
-		public bool IsStockTake() { return m_bPositiveOrNegativeArticle; }
+		public bool IsStockTake() { return m_bPositiveAmount; }
 
 		public string GetArticleNo() { return m_sArticleNo; }
 
@@ -24,6 +24,6 @@ namespace DortaNex {
 		private string m_sReceiptItemId;
 		private string m_sArticleNo;
 		private string m_sSerialNo;
-		private bool m_bPositiveOrNegativeArticle;
+		private bool m_bPositiveAmount;
 	}
 }

@@ -142,7 +142,7 @@ namespace DortaNex
 			List<string> l_saResult = new List<string>();
 			int l_iCount = 0;
 
-			foreach (ProductI l_rProduct in Product.GetInstance().GetAll().Cast<ProductI>().ToList())
+			foreach (ProductI l_rProduct in Product.GetInstance().GetAll().ToList())
 			{
 				if (l_rProduct.GetStateStock() != "1")
 				{

@@ -124,11 +124,11 @@ namespace DortaNex
 			l_lModes.Add(new KeyValuePair<string, string>("1", "Bar"));
 			if (C_HasAccount_EC())
 			{
-				l_lModes.Add(new KeyValuePair<string, string>("2", "EC-Karte"));
+				l_lModes.Add(new KeyValuePair<string, string>(m_sPAYMENT_EC, "EC-Karte"));
 			}
 			if (C_HasAccount_CreditCard())
 			{
-				l_lModes.Add(new KeyValuePair<string, string>("3", "Kreditkarte"));
+				l_lModes.Add(new KeyValuePair<string, string>(m_sPAYMENT_CREDITCARD, "Kreditkarte"));
 			}
 			l_lModes.Add(new KeyValuePair<string, string>("4", "Privat"));
 			l_lModes.Add(new KeyValuePair<string, string>("5", "Versand"));

@@ -293,7 +293,7 @@ namespace DortaNex
 		}
 
 		// Version der Datenbank des Mandanten passt zum Lexware-Jahrgang (SetLX_VERSION_YEAR)
-		public static bool LxIsVersíonSupported()
+		public static bool LxIsVersionSupported()
 		{
 			int l_iYear;
 			int.TryParse(m_sLX_VERSION_YEAR, out l_iYear);

@@ -288,15 +288,8 @@ namespace DortaNex.SQLAnywhere
 				saWHERE = saWHERE.Concat(i_saWhere).ToArray();
 			}
 
-			List<string[]> oData = null;
-			try
-			{
-				oData = SQLAnywhereQuerys.GetTableContent(m_sTableName, out m_saCols, saWHERE, m_sTableORDER_BY, 1, m_bMainDB);
-			}
-			catch (Exception)
-			{
-				throw;   // ein Fehler ist kein "nicht gefunden"
-			}
+			// ein Fehler ist kein "nicht gefunden": die Ausnahme geht an den Aufrufer
+			List<string[]> oData = SQLAnywhereQuerys.GetTableContent(m_sTableName, out m_saCols, saWHERE, m_sTableORDER_BY, 1, m_bMainDB);
 
 			if (oData != null && oData.Count > 0)
 			{

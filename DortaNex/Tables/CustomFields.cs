@@ -8,7 +8,7 @@ namespace DortaNex.Tables
         /// <summary>
         /// Name of Table
         /// </summary>
-        public const string m_sTableKUNDE           = "FK_Freifelder";
+        public const string m_sTableFREIFELDER           = "FK_Freifelder";
         public const string m_sKENNUNG_ARTIKEL_3    = "3";
 
         public const string m_sID = "lID";
@@ -20,7 +20,7 @@ namespace DortaNex.Tables
         /// Constructor
         /// </summary>
         public CustomFields(string i_sKennung)
-            : base(m_sTableKUNDE)
+            : base(m_sTableFREIFELDER)
         {
             long nKennung;
             long.TryParse(i_sKennung, out nKennung);

@@ -55,7 +55,6 @@ namespace DortaNex.Tables
 		public bool Insert( string i_sDescription, string i_sPath, out string io_sNewID )
 		{
 			io_sNewID = "-1";
-			Boolean bReturn;
 			DocumentI rT_DocumentI = GetByDescription( i_sDescription );
 			if ( rT_DocumentI == null )
 			{
@@ -89,8 +88,7 @@ namespace DortaNex.Tables
 				Refresh();
 				if ( !b ) return false;
 			}
-			bReturn = io_sNewID != "-1";
-			return bReturn;
+			return io_sNewID != "-1";
 		}
 	}
 

@@ -121,8 +121,7 @@ namespace DortaNex.Tables
         }
         public bool InsertPositions( OrderI i_rOrder, List<string[]> i_saaProducts, List<Tables.ProductI> i_aProducts )
         {
-            bool bReturn = i_rOrder.GetOrderItem().Insert( i_saaProducts, i_aProducts );
-            return bReturn;
+            return i_rOrder.GetOrderItem().Insert( i_saaProducts, i_aProducts );
         }
 
         protected string m_sTEXT_KOPF = "Vielen Dank für Ihre Anfrage.";

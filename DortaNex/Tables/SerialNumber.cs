@@ -115,7 +115,7 @@ namespace DortaNex.Tables  // FK_SerienNr
         ,   ReceiptItemSerNoInfo    i_rReceipItemSerNoInfo = null
         )
         {
-            bool    bPositiveOrNegativeArticle = xLx.String2Decimal(i_sAmount) > 0 ? true : false;
+            bool    bPositiveAmount = xLx.String2Decimal(i_sAmount) > 0 ? true : false;
             if (
                 i_sSerialNo == null
                 || i_sSerialNo == ""
@@ -125,7 +125,7 @@ namespace DortaNex.Tables  // FK_SerienNr
                     "Artikel Nr: " + i_sArticleNo + "\nEs wurde keine Seriennummer erfasst!"
                 ,   i_sArticleNo
                 ,   i_sSerialNo
-                ,   bPositiveOrNegativeArticle
+                ,   bPositiveAmount
                 );
             }
             SerialNumberI       rSerial     = GetBySerialNo(i_sSerialNo);
@@ -135,7 +135,7 @@ namespace DortaNex.Tables  // FK_SerienNr
                     "Artikel Nr: " + i_sArticleNo + "\nSeriennummer fehlt in Lexware: " + i_sSerialNo
                 ,   i_sArticleNo
                 ,   i_sSerialNo
-                ,   bPositiveOrNegativeArticle
+                ,   bPositiveAmount
                 );
             }
 
@@ -145,11 +145,11 @@ namespace DortaNex.Tables  // FK_SerienNr
                     "Artikel Nr: " + i_sArticleNo + "\nSeriennummer nicht im Kassenlager: " + i_sSerialNo
                 ,   i_sArticleNo
                 ,   i_sSerialNo
-                ,   bPositiveOrNegativeArticle
+                ,   bPositiveAmount
                 );
             }
 
-            if (bPositiveOrNegativeArticle == true)
+            if (bPositiveAmount == true)
             { 
                 Decimal fltFree     = xLx.String2Decimal(rSerial.GetAmountFree());
                 Decimal fltSold     = xLx.String2Decimal(i_sAmount);
@@ -159,7 +159,7 @@ namespace DortaNex.Tables  // FK_SerienNr
                         "Artikel Nr: " + i_sArticleNo + "\nSeriennummer bereits verbraucht: " + i_sSerialNo + "\nMenge verfügbar: " + fltFree + "\nMenge verkauft: " + fltSold
                     ,   i_sArticleNo
                     ,   i_sSerialNo
-                    ,   bPositiveOrNegativeArticle
+                    ,   bPositiveAmount
                     );
                 }
             }

@@ -9,14 +9,14 @@ namespace DortaNex.Tables
 	class StockAmountOptions2018
 		: AbstractTable
 	{
-		private const string m_sTableStockAmount = "FK_ArtikelBestandOptionen";
+		private const string m_sTableStockAmountOptions = "FK_ArtikelBestandOptionen";
 		public const string m_sID = "lId";
 		public const string m_sARTIKEL_ID = "lArtikelId";
 		public const string m_sLAGER_ID = "lLagerId";
 		public const string m_sLAGERORT = "Lagerort";
 		public const string m_sMINDESTBESTAND = "Mindestbestand";
 
-		public StockAmountOptions2018( string i_sArticleId ) : base( m_sTableStockAmount )
+		public StockAmountOptions2018( string i_sArticleId ) : base( m_sTableStockAmountOptions )
 		{
 			m_saTableWHERE = new string[1];
 			m_saTableWHERE[0] = m_sARTIKEL_ID + "='" + ( i_sArticleId ?? "" ).Replace( "'", "''" ) + "'";
@@ -163,7 +163,7 @@ namespace DortaNex.Tables
 
 		public string GetID()
 		{
-			return GetFieldValue( StockAmount2018.m_sID );
+			return GetFieldValue( StockAmountOptions2018.m_sID );
 		}
 		public string GetAmountMin()
 		{

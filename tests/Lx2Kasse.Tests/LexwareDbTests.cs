@@ -113,12 +113,12 @@ namespace Lx2Kasse.Tests
 			xLx.LxSetDbUser("Supervisor", m_sGEHEIM);
 			Assert.True(xLx.SetLXG_FIRMA("F1"));
 			Assert.Equal(22, xLx.GetLX_DB_VERSION_INT());
-			Assert.True(xLx.LxIsVersíonSupported());
+			Assert.True(xLx.LxIsVersionSupported());
 
 			xLx.LxResetDbCredentials();
 			Assert.True(xLx.SetLXG_FIRMA("F2"));
 			Assert.Equal(21, xLx.GetLX_DB_VERSION_INT());
-			Assert.False(xLx.LxIsVersíonSupported());
+			Assert.False(xLx.LxIsVersionSupported());
 			string l_sDbVersion;
 			Assert.Equal("Lexware 2021, erwartet: Lexware 2022", xLx.LxGetDBVersion(out l_sDbVersion));
 			Assert.Equal("21.05.00.0012", l_sDbVersion);

@@ -174,7 +174,7 @@ namespace POS_Lx
                     throw;
                 }
 
-                if (!xLx.LxIsVersíonSupported())
+                if (!xLx.LxIsVersionSupported())
                 {
                     string l_sO1;
                     string l_sO2 = xLx.LxGetDBVersion(out l_sO1);

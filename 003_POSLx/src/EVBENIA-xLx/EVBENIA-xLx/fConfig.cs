@@ -360,7 +360,7 @@ namespace POS_Lx {
             }
 
             string l_sDbVersion = null;
-            if(!xLx.LxIsVersíonSupported()) {
+            if(!xLx.LxIsVersionSupported()) {
                 string l_sMsg = xLx.LxGetDBVersion(out l_sDbVersion);
 
                 l_sMsg += " [" + l_sDbVersion + "]";
