@@ -60,14 +60,14 @@ namespace LorraTra.Tables
 		{
 			string[] saCols = { ReceiptPositionI.m_sSNR };
 			string[] saValues = { i_sSerialNew };
-			return GetReceiptPosition().UpdateSerial(i_rReceiptPosition, saCols, saValues);
+			return GetReceiptPosition().Update(i_rReceiptPosition, saCols, saValues);
 		}
 
 		public bool UpdateProductID(ReceiptPositionI i_rReceiptPosition, string i_sProduct_ID)
 		{
 			string[] saCols = { ReceiptPositionI.m_sID_PRODUCT };
 			string[] saValues = { i_sProduct_ID };
-			return GetReceiptPosition().UpdateSerial(i_rReceiptPosition, saCols, saValues);
+			return GetReceiptPosition().Update(i_rReceiptPosition, saCols, saValues);
 		}
 
 		/// <summary>

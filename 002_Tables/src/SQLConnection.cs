@@ -35,23 +35,17 @@ namespace LorraTra.MS_SQL
 
         public static void SetSQLConnection()
         {            
-            string myHost = SQLConnData.m_sSQL_Host;
-            string myInstance = SQLConnData.m_sSQL_Instance;
-            string myDatabase = SQLConnData.m_sSQL_Database;
-            string myUser = SQLConnData.m_sSQL_User;
-            string myPassword = SQLConnData.m_sSQL_Password;
-
             SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder();
-            csb.DataSource = myHost + "\\" + myInstance;
-            csb.InitialCatalog = myDatabase;
+            csb.DataSource = SQLConnData.m_sSQL_Host + "\\" + SQLConnData.m_sSQL_Instance;
+            csb.InitialCatalog = SQLConnData.m_sSQL_Database;
             if (SQLConnData.m_bIntegratedSecurity)
             {
                 csb.IntegratedSecurity = true;
             }
             else
             {
-                csb.UserID = myUser;
-                csb.Password = myPassword;
+                csb.UserID = SQLConnData.m_sSQL_User;
+                csb.Password = SQLConnData.m_sSQL_Password;
             }
             m_sSQLConnectionString = csb.ConnectionString;
             if (!string.IsNullOrEmpty(SQLConnData.m_sSQL_Params))

@@ -152,7 +152,7 @@ namespace LorraTra
 			decimal one = decimal.One;
 			decimal rr = (decimal)i_dVat / 100M;
 			decimal r = one + rr;
-			i_dNumber = i_dNumber *= r;
+			i_dNumber *= r;
 			i_dNumber = Math.Round(i_dNumber, i_iRoundDigits);
 			return i_dNumber;
 		}
@@ -161,7 +161,7 @@ namespace LorraTra
 			decimal one = decimal.One;
 			decimal rr = (decimal)i_dVat / 100M;
 			decimal r = one + rr;
-			i_dNumber = i_dNumber /= r;
+			i_dNumber /= r;
 			i_dNumber = Math.Round(i_dNumber, i_iRoundDigits);
 			return i_dNumber;
 		}
@@ -327,7 +327,7 @@ namespace LorraTra
 		public static KeyValuePair<string, string>[] PaymentModesGetAll()
 		{
 			List<KeyValuePair<string, string>> l_lPaymentModes = new List<KeyValuePair<string, string>>();
-			foreach (PaymentModesI l_rRow in m_rT_PaymentModes.GetAll().Cast<PaymentModesI>().ToList())
+			foreach (PaymentModesI l_rRow in m_rT_PaymentModes.GetAll().ToList())
 			{
 				string l_sPaymentName = l_rRow.GetPaymentName();
 
@@ -385,7 +385,7 @@ namespace LorraTra
 			if (l_rReceipt != null)
 			{
 				decimal l_dAmountNetto = 0.0M;
-				decimal l_dAmountGross = 0.0M;
+				decimal l_dAmountVAT = 0.0M;
 				// Summen errechnen
 				foreach (ReceiptPositionI l_rPosition in l_rReceipt.GetAllReceiptPositions())
 				{
@@ -393,11 +393,11 @@ namespace LorraTra
 					ReceiptPositionGet(l_rPosition, out l_dPriceNetto, out l_dPriceGross, out l_dVAT_Rel, out l_dVAT_Abs, out l_dQuantity);
 
 					l_dAmountNetto += l_dQuantity * l_dPriceNetto;
-					l_dAmountGross += l_dQuantity * l_dVAT_Abs;
+					l_dAmountVAT += l_dQuantity * l_dVAT_Abs;
 				}
-				string l_sAmountNettoNEW, l_sAmountGrossNEW;
+				string l_sAmountNettoNEW, l_sAmountVATNEW;
 				l_sAmountNettoNEW = Decimal2String(l_dAmountNetto);
-				l_sAmountGrossNEW = Decimal2String(l_dAmountGross);
+				l_sAmountVATNEW = Decimal2String(l_dAmountVAT);
 
 				// String erstellen
 				string l_sSumGross = xPOS_GS.String2String(l_rReceipt.GetSumGross());
@@ -423,7 +423,7 @@ namespace LorraTra
 				return new string[]
 				{
 					l_sAmountNettoNEW,
-					l_sSumGross, l_sAmountGrossNEW, l_sSumGet,
+					l_sSumGross, l_sAmountVATNEW, l_sSumGet,
 					l_sDate,
 					l_rReceipt.GetCanceledID(), l_rReceipt.GetPaymentID(), l_sEmployee, l_rReceipt.GetCustomerID()
 				};
@@ -451,7 +451,7 @@ namespace LorraTra
 					ReceiptPositionI l_rPosition = l_aPositions[i];
 
 					// Positionsart prüfen
-					string l_sPosType = l_rPosition.GetType();
+					string l_sPosType = l_rPosition.GetPositionType();
 
 					if (l_sPosType == "6")
 					{
@@ -848,27 +848,27 @@ namespace LorraTra
 			int l_iLayersCount = 1;
 			foreach (string l_sSubCatID in i_saSubCatIDs)
 			{
-				KeyValuePair<string, string>[] l_asLEX_ArticleNo_Prod = m_rT_BtnMapping.GetBySubcatID(l_sSubCatID, !i_bSortOldButtons);
+				KeyValuePair<string, string>[] l_asMappingID_ProductID = m_rT_BtnMapping.GetBySubcatID(l_sSubCatID, !i_bSortOldButtons);
 				Dictionary<string, ProductI> l_dcArticle = new Dictionary<string, ProductI>();
 				List<string> l_lSort = new List<string>();
-				foreach (KeyValuePair<string, string> l_rLEX_ArticleNo_Prod in l_asLEX_ArticleNo_Prod)
+				foreach (KeyValuePair<string, string> l_rMappingID_ProductID in l_asMappingID_ProductID)
 				{
-					string l_LEX_ArticleNo = l_rLEX_ArticleNo_Prod.Key;
-					string l_sProductID = l_rLEX_ArticleNo_Prod.Value;
+					string l_sMappingID = l_rMappingID_ProductID.Key;
+					string l_sProductID = l_rMappingID_ProductID.Value;
 					ProductI l_rArticle = (ProductI)m_rT_Product.GetByID(l_sProductID);
 					if (l_rArticle != null)
 					{
-						if (!string.IsNullOrEmpty(l_LEX_ArticleNo))
+						if (!string.IsNullOrEmpty(l_sMappingID))
                         {
-                            l_rArticle.Tag = l_LEX_ArticleNo;
+                            l_rArticle.Tag = l_sMappingID;
                         }
-						string l_sLEX_ArticleNo = l_rArticle.GetName() + l_rArticle.GetID();
-						if (!l_dcArticle.ContainsKey(l_sLEX_ArticleNo))
+						string l_sSortKey = l_rArticle.GetName() + l_rArticle.GetID();
+						if (!l_dcArticle.ContainsKey(l_sSortKey))
 						{
-							l_dcArticle.Add(l_sLEX_ArticleNo, l_rArticle);
+							l_dcArticle.Add(l_sSortKey, l_rArticle);
 						}
 						// sortieren nach ID, damit HQ und FIL gleich sortiert werden - falls evtl verschiedene Namen
-						l_lSort.Add(l_sLEX_ArticleNo);
+						l_lSort.Add(l_sSortKey);
 					}
 				}
 				if (i_bSortOldButtons)
@@ -876,12 +876,12 @@ namespace LorraTra
 					l_lSort.Sort();
 				}
 				List<ProductI> l_lArticles = new List<ProductI>();
-				foreach (string l_sArticleNo in l_lSort)
+				foreach (string l_sSortKey in l_lSort)
 				{
 					// Test - Fehler bei doppelten LNro bzw. IDs
-					if (l_dcArticle.ContainsKey(l_sArticleNo))
+					if (l_dcArticle.ContainsKey(l_sSortKey))
 					{
-						ProductI l_rArticle = l_dcArticle[l_sArticleNo];
+						ProductI l_rArticle = l_dcArticle[l_sSortKey];
 						l_lArticles.Add(l_rArticle);
 					}
 				}
@@ -893,8 +893,8 @@ namespace LorraTra
 					object l_rTag = l_rArticle.Tag;
 					if (l_rTag != null)
 					{
-						string l_sArticleNo = (string)l_rTag;
-						bOk &= m_rT_BtnMapping.Update(l_sArticleNo, l_iLayer, l_iCol, l_iRow);
+						string l_sMappingID = (string)l_rTag;
+						bOk &= m_rT_BtnMapping.Update(l_sMappingID, l_iLayer, l_iCol, l_iRow);
 						if (l_iLayer > l_iLayersCount)
 						{
 							l_iLayersCount = l_iLayer;

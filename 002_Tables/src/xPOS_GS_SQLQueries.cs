@@ -49,7 +49,7 @@ namespace LorraTra.MS_SQL
 
                         data.Add(dsValues.ToArray());
                     }
-                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetTableContent: " + sSelect.ToString() + " (" + data.Count.ToString() + " DSe)");
+                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetTableContent: " + sSelect + " (" + data.Count.ToString() + " DSe)");
                 }
             }
             catch (Exception ex)
@@ -66,7 +66,7 @@ namespace LorraTra.MS_SQL
 
         public static int GetCount(string i_sTable)
         {
-            int i_iCount = -1;
+            int iCount = -1;
 
             try
             {
@@ -80,17 +80,17 @@ namespace LorraTra.MS_SQL
                     {
                         if (reader[0] != System.DBNull.Value)
                         {
-                            i_iCount = Convert.ToInt32(reader[0]);
+                            iCount = Convert.ToInt32(reader[0]);
                         }
                     }
-                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetCount: " + sSelect.ToString() + " (" + i_iCount.ToString() + ")");
+                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetCount: " + sSelect + " (" + iCount.ToString() + ")");
                 }
             }
             catch (Exception ex)
             {
                 xPOS_GS.PrintError(ex);
             }
-            return i_iCount;
+            return iCount;
         }
 
 
@@ -111,7 +111,7 @@ namespace LorraTra.MS_SQL
                         if (reader[0] != System.DBNull.Value)
                         { iMaxID = Convert.ToInt32(reader[0]); }
                     }
-                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetMaxID: " + sSelect.ToString() + " (" + iMaxID.ToString() + ")");
+                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetMaxID: " + sSelect + " (" + iMaxID.ToString() + ")");
                 }
             }
             catch (Exception ex)
@@ -158,7 +158,7 @@ namespace LorraTra.MS_SQL
                     cmd.CommandType = CommandType.Text;
                     cmd.ExecuteNonQuery();
 
-                    DortaNex.xLx.LogDebug("SQLQuerys.cs/RowInsert: " + sInsert.ToString() + " ()");
+                    DortaNex.xLx.LogDebug("SQLQuerys.cs/RowInsert: " + sInsert + " ()");
                     DortaNex.xLx.LogDebug("-- " + cmd.CommandText);
                     return true;
                 }
@@ -197,9 +197,7 @@ namespace LorraTra.MS_SQL
                 using (SqlConnection cn = new SqlConnection(SQLConnection.m_sSQLConnectionString))
                 {
                     cn.Open();
-                    string sCmd = sUpdate;
-
-                    SqlCommand cmd = new SqlCommand(sCmd, cn);
+                    SqlCommand cmd = new SqlCommand(sUpdate, cn);
                     for (int iCol = 0; iCol < i_saCols.Length; iCol++)
                     {
                         SqlParameter sqlParam = cmd.Parameters.Add("@" + i_saCols[iCol], SqlDbType.VarChar);
@@ -214,7 +212,7 @@ namespace LorraTra.MS_SQL
                     cmd.CommandType = CommandType.Text;
                     cmd.ExecuteNonQuery();
 
-                    DortaNex.xLx.LogDebug("SQLQuerys.cs/RowUpdate: " + sCmd.ToString() + " ()");
+                    DortaNex.xLx.LogDebug("SQLQuerys.cs/RowUpdate: " + sUpdate + " ()");
                     DortaNex.xLx.LogDebug("-- " + cmd.CommandText);
                     return true;
                 }
@@ -244,15 +242,14 @@ namespace LorraTra.MS_SQL
                 using (SqlConnection cn = new SqlConnection(SQLConnection.m_sSQLConnectionString))
                 {
                     cn.Open();
-                    string sCmd = sDelete;
-                    SqlCommand cmd = new SqlCommand(sCmd, cn);
+                    SqlCommand cmd = new SqlCommand(sDelete, cn);
                     if (i_saWhere == null)
                         cmd.Parameters.Add("@" + i_sKey, SqlDbType.VarChar).Value = i_sValue;
 
                     cmd.CommandType = CommandType.Text;
                     cmd.ExecuteNonQuery();
 
-                    DortaNex.xLx.LogDebug("SQLQuerys.cs/RowDelete: " + sCmd.ToString() + " ()");
+                    DortaNex.xLx.LogDebug("SQLQuerys.cs/RowDelete: " + sDelete + " ()");
                     DortaNex.xLx.LogDebug("-- " + cmd.CommandText);
                     return true;
                 }
@@ -370,7 +367,7 @@ namespace LorraTra.MS_SQL
                         }
                         data.Add(values.ToArray());
                     }
-                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetAllCols: " + sSelect.ToString() + " (" + data.Count.ToString() + " DSe)");
+                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetAllCols: " + sSelect + " (" + data.Count.ToString() + " DSe)");
                 }
             }
             catch (Exception ex)
@@ -402,7 +399,7 @@ namespace LorraTra.MS_SQL
                             ids.Add(Convert.ToString(myReader[0]));
                         }
                     }
-                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetIDsGrouped: " + sSelect.ToString() + " (" + ids.Count.ToString() + " DSe)");
+                    DortaNex.xLx.LogDebug("SQLQuerys.cs/GetIDsGrouped: " + sSelect + " (" + ids.Count.ToString() + " DSe)");
                 }
             }
             catch (Exception ex)

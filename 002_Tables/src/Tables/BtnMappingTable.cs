@@ -120,7 +120,7 @@ namespace LorraTra.Tables {
 				                   m_sID_TEMPLATE, m_sCOLOR};
 				string[] saData = new string[] {
 				                   i_sBtnSubCatID, "0", m_sC_APP_GASTRO, m_sC_TYPE_PROD, sLAYER, sCOL, sROW, i_sProductID,
-				                   m_sC_BTN_TYPE_PRODUCT, "1", m_sC_COLOR_PALE_TURQUOISE};
+				                   m_sC_BTN_TYPE_PRODUCT, m_sC_ID_TEMPLATE_1, m_sC_COLOR_PALE_TURQUOISE};
 				SQLQuerys.RowInsert(m_sTableBtnMapping, saFields, saData);
 				Refresh(false);
 			} else {

@@ -64,7 +64,7 @@ namespace LorraTra.Tables {
 			i_sName = Tools.LimitLength(i_sName, 50);
 			if (GetByName(i_sName) == null) {
 				string[] saFields = new string[] {m_sAPP, m_sCATEGORYNAME, m_sSORT, m_sID_TEMPLATE};
-				string[] saData = new string[] {m_sC_APP_GASTRO, i_sName, "0", "1"};
+				string[] saData = new string[] {m_sC_APP_GASTRO, i_sName, "0", m_sC_ID_TEMPLATE_1};
 				SQLQuerys.RowInsert(m_sTableBtnSubCat, saFields, saData);
 				Refresh(false);
 			}

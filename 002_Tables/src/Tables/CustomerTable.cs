@@ -68,18 +68,18 @@ namespace LorraTra.Tables {
 		*/
 		public string[][] GetAllFullData() {
 			List<AbstractTableI> raRows = GetAll();
-			List<string[]> saToC = new List<string[]>();
+			List<string[]> saaCustomers = new List<string[]>();
 			if (raRows != null) {
 				foreach (CustomersI row in raRows) {
-					string[] saCusGASTRO = new string[] {row.GetCustomerNo(), row.GetTitle(),
+					string[] saCustomer = new string[] {row.GetCustomerNo(), row.GetTitle(),
 					                                    row.GetLastname(), row.GetFirstname(), row.GetCompanyName(),
 					                                    row.GetStreet(), row.GetStreetNo(), row.GetZipcode(), row.GetCity(),
 					                                    row.GetCountry(), row.GetTel(), row.GetMobile(), row.GetFax(),
 					                                    row.GetEmail(), row.GetTaxID()};
-					saToC.Add(saCusGASTRO);
+					saaCustomers.Add(saCustomer);
 				}
 			}
-			return saToC.ToArray();
+			return saaCustomers.ToArray();
 		}
 
 		/** @param i_sCustomerNo Customer number

@@ -89,7 +89,7 @@ namespace LorraTra.Tables
 				foreach (AbstractTableI oRow in oList)
 				{
 
-					string sID = ((ProductI)oRow).GetID();
+					string sID = oRow.GetID();
 					oIDs.Add(sID);
 				}
 			}
@@ -230,9 +230,9 @@ namespace LorraTra.Tables
 				i_sEAN = " -";
 			}
 
-			string sPercent = xPOS_GS.String2String(i_saPrice[0], false);
-			string sPercent2 = xPOS_GS.String2String(i_saPrice[1], false);
-			string sPercent3 = xPOS_GS.String2String(i_saPrice[2], false);
+			string sPriceA = xPOS_GS.String2String(i_saPrice[0], false);
+			string sPriceB = xPOS_GS.String2String(i_saPrice[1], false);
+			string sPriceC = xPOS_GS.String2String(i_saPrice[2], false);
 
 			// silent overflow protection
 			i_sName = Tools.LimitLength(i_sName, 100);
@@ -289,7 +289,7 @@ namespace LorraTra.Tables
 				string[] saValues =
 				{ 
 					i_sName, 
-					sPercent, sPercent2, sPercent3, "0", 
+					sPriceA, sPriceB, sPriceC, "0", 
 					"1", sStock_IsCounted, 
 					i_sID_VAT, i_sID_VAT_Out,
 					i_sEAN,
@@ -313,7 +313,7 @@ namespace LorraTra.Tables
 					string sValue = saValues[i];
 					if (sValue == null)
 					{
-						saValues[i] = sValue = "";
+						saValues[i] = "";
 					}
 				}
 
@@ -341,7 +341,7 @@ namespace LorraTra.Tables
 				string[] saValues =
 				{ 
 					i_sName, 
-					sPercent, sPercent2, sPercent3, 
+					sPriceA, sPriceB, sPriceC, 
 					"1", sStock_IsCounted, 
 					i_sID_VAT, i_sID_VAT_Out,
 					i_sEAN,
@@ -399,7 +399,7 @@ namespace LorraTra.Tables
 					string sValue = saValues[i];
 					if (sValue == null)
 					{
-						saValues[i] = sValue = "";
+						saValues[i] = "";
 					}
 				}
 

@@ -48,7 +48,7 @@ namespace LorraTra.Tables
 		/// <param name="i_saCols"></param>
 		/// <param name="i_saValues"></param>
 		/// <returns> true on success</returns>
-		public bool UpdateSerial(ReceiptPositionI i_rReceiptPosition, string[] i_saCols, string[] i_saValues)
+		public bool Update(ReceiptPositionI i_rReceiptPosition, string[] i_saCols, string[] i_saValues)
 		{
 			bool bSucc = false;
 			if (i_rReceiptPosition != null)

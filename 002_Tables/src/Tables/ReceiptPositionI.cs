@@ -121,7 +121,7 @@ namespace LorraTra.Tables
 			return GetFieldValue(m_sSNR);
 		}
 
-		public string GetType()
+		public string GetPositionType()
 		{
 			return GetFieldValue(m_sTYPE);
 		}
