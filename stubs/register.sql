@@ -1,5 +1,5 @@
 -- Stand-in schema of the register database (MS SQL Server: possoft / gastrosoft / ritosoft) for SQLite.
--- Only the tables and columns that the LorraTra table classes (002_Tables) read and write. Ids are INTEGER,
+-- Only the tables and columns that the LorraTra table classes (LorraTra/Tables) read and write. Ids are INTEGER,
 -- amounts DECIMAL (read back as decimal, as from SQL Server), flags BIT where the code reads them as true/false,
 -- text COLLATE NOCASE like the case-insensitive default collation of SQL Server. "ID" is the first column of
 -- every table (AbstractTable needs it). stub_logins holds the accepted SQL logins (not a table of the register).
