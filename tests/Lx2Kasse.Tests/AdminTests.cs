@@ -8,7 +8,7 @@ using Xunit;
 namespace Lx2Kasse.Tests
 {
 	/// <summary>
-	/// Admin dialog (issue 9): fAdmin's Lexware checks (xLx.ReceiptsCheckAll, StockCheck, StockAmount2018_Repair) on receipts
+	/// Admin dialog: fAdmin's Lexware checks (xLx.ReceiptsCheckAll, StockCheck, StockAmount2018_Repair) on receipts
 	/// that xLx.ReceiptInsert wrote into the stand-in f1.db, each with one wrong entry, before and after the fix.
 	/// </summary>
 	public class AdminTests : IDisposable

@@ -11,7 +11,7 @@ using Xunit;
 namespace Lx2Kasse.Tests
 {
 	/// <summary>
-	/// Article import (issue 6): what Import.ImportArticles runs after the licence check, with the arguments it passes:
+	/// Article import: what Import.ImportArticles runs after the licence check, with the arguments it passes:
 	/// xLx reads Lexware's articles (stand-in f1.db, Lexware 2022, register stock 3), xPOS_GS writes them (stand-in gastrosoft.db).
 	/// </summary>
 	public class ArticleImportTests : IDisposable

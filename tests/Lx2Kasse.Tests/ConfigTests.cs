@@ -13,7 +13,7 @@ using Xunit;
 namespace Lx2Kasse.Tests
 {
 	/// <summary>
-	/// Configuration (issue 5): POS_Lx.Config in the registry, the dialogs of fConfig, fConfig's "Firma setzen"
+	/// Configuration: POS_Lx.Config in the registry, the dialogs of fConfig, fConfig's "Firma setzen"
 	/// and the xLx lookups behind them.
 	/// </summary>
 	public class ConfigTests : IDisposable

@@ -11,7 +11,7 @@ using Xunit;
 namespace Lx2Kasse.Tests
 {
 	/// <summary>
-	/// Customer import (issue 8): what Import.ImportCustomers runs after the licence check, with the arguments it passes:
+	/// Customer import: what Import.ImportCustomers runs after the licence check, with the arguments it passes:
 	/// xLx.GetCustomersFull reads Lexware's customers (stand-in f1.db), xPOS_GS.CustomersInsert writes them (stand-in possoft.db).
 	/// </summary>
 	public class CustomerImportTests : IDisposable

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lx2Kasse.Tests
 {
 	/// <summary>
-	/// Lexware database (issue 3): xLx's login and company members and the DortaNex.SQLAnywhere table layer on the
+	/// Lexware database: xLx's login and company members and the DortaNex.SQLAnywhere table layer on the
 	/// SQL Anywhere stand-in (main database lxoffice.db, company databases f1.db / f2.db).
 	/// </summary>
 	public class LexwareDbTests : IDisposable

@@ -12,7 +12,7 @@ using Xunit;
 namespace Lx2Kasse.Tests
 {
 	/// <summary>
-	/// Receipt import (issue 7): what Import.ImportReceipts runs after the licence check, with the arguments it passes:
+	/// Receipt import: what Import.ImportReceipts runs after the licence check, with the arguments it passes:
 	/// xPOS_GS reads the register receipt (stand-in possoft.db), xLx writes it into Lexware (stand-in f1.db).
 	/// </summary>
 	public class ReceiptImportTests : IDisposable

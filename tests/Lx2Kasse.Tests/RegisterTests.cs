@@ -11,7 +11,7 @@ using Xunit;
 namespace Lx2Kasse.Tests
 {
 	/// <summary>
-	/// Register database (issue 4): xPOS_GS on the SQL Server stand-in, called as Import and fConfig call it.
+	/// Register database: xPOS_GS on the SQL Server stand-in, called as Import and fConfig call it.
 	/// </summary>
 	public class RegisterTests : IDisposable
 	{
