@@ -148,7 +148,7 @@ namespace POS_Lx
                     throw;
                 }
 
-                xLx.SetLX_VERSION_YEAR("2022");
+                xLx.SetLX_VERSION_YEAR(Program.m_sVERSION_LX_YEAR);
                 xLx.LxSetDbLoginPassword(xLx.LxEncryptLoginPassword(l_Config.m_sLx_DbLoginPassword));
                 xLx.LxSetDbUser(l_Config.m_sLx_DbUserName, xLx.LxEncryptLoginPassword(l_Config.m_sLx_DbUserPassword));
                 if (!xLx.SetLXG_FIRMA(l_Config.m_sLx_Company))
@@ -176,13 +176,13 @@ namespace POS_Lx
 
                 if (!xLx.LxIsVersionSupported())
                 {
-                    string l_sO1;
-                    string l_sO2 = xLx.LxGetDBVersion(out l_sO1);
-                    l_sO2 += " [" +  l_sO1 + "]";
+                    string l_sDbVersion;
+                    string l_sMsg = xLx.LxGetDBVersion(out l_sDbVersion);
+                    l_sMsg += " [" +  l_sDbVersion + "]";
 
-                    string l_sTmp = "Mandant: <" + xLx.GetLXG_FIRMA() + ">, Version: " + l_sO2;
+                    string l_sInfo = "Mandant: <" + xLx.GetLXG_FIRMA() + ">, Version: " + l_sMsg;
 
-                    throw new Exception("Diese Version von Lexware wird nicht unterstützt.\n" + l_sTmp + "\n\nAktualisieren Sie Ihr Lexware-Produkt incl. Mandanten und/oder diese Anwendung.");
+                    throw new Exception("Diese Version von Lexware wird nicht unterstützt.\n" + l_sInfo + "\n\nAktualisieren Sie Ihr Lexware-Produkt incl. Mandanten und/oder diese Anwendung.");
                 }
 
                 int l_iCustomFieldIndex = l_Config.GetDepositCustomFieldIndex();
@@ -468,7 +468,7 @@ namespace POS_Lx
                 l_lTicksCur = -DateTime.Now.Ticks;
                 if (l_Config.m_bLx_ArticlesDeleteInGS)
                 {
-                    int lk = 0;
+                    int l_iCntDelLine = 0;
                     foreach (KeyValuePair<string, string> l_kvGsIdAn in l_arGsIdAn)
                     {
                         if (m_bStopLoops)
@@ -502,11 +502,11 @@ namespace POS_Lx
                         {
                             bool l_bJup = xPOS_GS.ProductDelete(l_sArtID);
 
-                            lk++;
+                            l_iCntDelLine++;
 
                             try
                             {
-                                string l_sLine = (l_bJup ? "OK" : "FEHLER") + " #" + lk + " - Löschen Artikelnr.: " + l_sArticleNo;
+                                string l_sLine = (l_bJup ? "OK" : "FEHLER") + " #" + l_iCntDelLine + " - Löschen Artikelnr.: " + l_sArticleNo;
                                 m_fMain.Invoke(m_rAddTextLine, new object[] { l_sLine, (int)l_fProgress });
                             }
                             catch (Exception) { }
@@ -573,29 +573,29 @@ namespace POS_Lx
                     string l_sAID = l_arLxRow[0];
                     string l_sANR = l_arLxRow[1];
                     string l_sANA = l_arLxRow[2];
-                    string l_sINF = l_arLxRow[3];
-                    string l_sINH = l_arLxRow[4];
-                    string l_sWGR = l_arLxRow[5];
+                    string l_sPrice1 = l_arLxRow[3];
+                    string l_sEAN = l_arLxRow[4];
+                    string l_sUnit = l_arLxRow[5];
                     string l_sWGN = l_arLxRow[6];
-                    string l_sABZ = l_arLxRow[7];
-                    string l_sBCO = l_arLxRow[8];
-                    string l_sGEW = l_arLxRow[9];
-                    string l_sBRP = l_arLxRow[10];
-                    string l_sMWS = l_arLxRow[11];
-                    string l_sSNR = l_arLxRow[12];
-                    string l_sLO1 = l_arLxRow[13];
-                    string l_sLO2 = l_arLxRow[14];
-                    string l_sLO3 = l_arLxRow[15];
-                    string l_sLO4 = l_arLxRow[16];
+                    string l_sVAT = l_arLxRow[7];
+                    string l_sVAT_InHouse = l_arLxRow[8];
+                    string l_sStock = l_arLxRow[9];
+                    string l_sSerialNoState = l_arLxRow[10];
+                    string l_sStockMin = l_arLxRow[11];
+                    string l_sPrice2 = l_arLxRow[12];
+                    string l_sPrice3 = l_arLxRow[13];
+                    string l_sIngredients = l_arLxRow[14];
+                    string l_sPurchasePrice = l_arLxRow[15];
+                    string l_sInfo = l_arLxRow[16];
                     string l_sSCO = l_arLxRow[19];      // pfand
                     bool l_bInactive = l_arLxRow[20] == "LOCKED";
 
-                    string[] l_arLongText = new string[] { l_sINF, l_sSNR, l_sLO1 };
+                    string[] l_saPrices = new string[] { l_sPrice1, l_sPrice2, l_sPrice3 };
 
-                    bool l_bMasterGetData = false;
-                    bool l_bAge = false;
-                    bool l_bPriceScale = false;
-                    bool l_bStockManaged = l_sBRP != null;
+                    bool l_bVarPrice = false;
+                    bool l_bVarName = false;
+                    bool l_bVarQty = false;
+                    bool l_bSerialNo = l_sSerialNoState != null;
 
                     bool l_bImport = l_bImport_Inactive || !l_bInactive;
 
@@ -661,7 +661,7 @@ namespace POS_Lx
                             l_sDepositId = null;
                         }
 
-                        bool l_bInsertJup = xPOS_GS.ProductInsert(l_bImport, l_sANR, l_sAID, l_sANA, l_sLO4, l_sLO2, l_sLvl0Name, l_sLvl1Name, l_arLongText, l_sBCO, l_sABZ, l_bMasterGetData, l_bAge, l_sINH, l_sLO3, l_sWGR, l_sDepositId, l_sGEW, l_sMWS, l_bPriceScale, l_bStockManaged);
+                        bool l_bInsertJup = xPOS_GS.ProductInsert(l_bImport, l_sANR, l_sAID, l_sANA, l_sInfo, l_sIngredients, l_sLvl0Name, l_sLvl1Name, l_saPrices, l_sVAT_InHouse, l_sVAT, l_bVarPrice, l_bVarName, l_sEAN, l_sPurchasePrice, l_sUnit, l_sDepositId, l_sStock, l_sStockMin, l_bVarQty, l_bSerialNo);
 
                         if (l_bImport_Inactive || !l_bInactive)
                         {
@@ -831,7 +831,7 @@ namespace POS_Lx
                 l_Config.Read();
 
                 Dictionary<string, string> l_dictPaymentModes = l_Config.GetPaymentModes();
-                int[] l_arPe = Enum.GetValues(typeof(ePaymentLX)) as int[];
+                int[] l_aiPaymentModesLX = Enum.GetValues(typeof(ePaymentLX)) as int[];
                 if (!Program.IsFeatureActive("Zahlungsarten zuordnen"))
                 {
                     if (l_dictPaymentModes != null && l_dictPaymentModes.Count > 0)
@@ -984,7 +984,7 @@ namespace POS_Lx
                                 int l_iPaymentTest = -1;
                                 Int32.TryParse(l_sPaymentLX, out l_iPaymentTest);
 
-                                if (l_iPaymentTest != -1 && l_arPe.Contains(l_iPaymentTest))
+                                if (l_iPaymentTest != -1 && l_aiPaymentModesLX.Contains(l_iPaymentTest))
                                 {
                                     l_iPaymentLX = l_iPaymentTest;
                                 }
@@ -1515,7 +1515,7 @@ namespace POS_Lx
         {
             if (m_rMsgHandlerLX != null)
             {
-                string[] l_arErrors = m_rMsgHandlerLX.ShowErrors();
+                string[] l_arErrors = m_rMsgHandlerLX.GetErrors();
                 if (l_arErrors.Length > 0)
                 {
                     try
@@ -1533,7 +1533,7 @@ namespace POS_Lx
                     m_fMain.Invoke(m_rShowErrorText, new object[] { "Fehler LX: " + String.Join("\r\n", l_arErrors) });
                 }
 
-                string[] l_arDebug = m_rMsgHandlerLX.ShowDebug();
+                string[] l_arDebug = m_rMsgHandlerLX.GetDebug();
                 if (l_arDebug.Length > 0)
                 {
                     m_fMain.Invoke(m_rShowInfo, new object[] { "Debug LX: " + String.Join("\r\n", l_arDebug) });
@@ -1542,7 +1542,7 @@ namespace POS_Lx
 
             if (m_rMsgHandlerGS != null)
             {
-                string[] l_arErrors = m_rMsgHandlerGS.ShowErrors();
+                string[] l_arErrors = m_rMsgHandlerGS.GetErrors();
                 if (l_arErrors.Length > 0)
                 {
                     try
@@ -1560,7 +1560,7 @@ namespace POS_Lx
                     m_fMain.Invoke(m_rShowErrorText, new object[] { "Fehler GS: " + String.Join("\r\n", l_arErrors) });
                 }
 
-                string[] l_arDebug = m_rMsgHandlerGS.ShowDebug();
+                string[] l_arDebug = m_rMsgHandlerGS.GetDebug();
                 if (l_arDebug.Length > 0)
                 {
                     m_fMain.Invoke(m_rShowInfo, new object[] { "Debug GS: " + String.Join("\r\n", l_arDebug) });

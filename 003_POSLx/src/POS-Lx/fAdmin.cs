@@ -76,17 +76,17 @@ namespace POS_Lx
         private void bBtnMappingDelete_Click(object sender, EventArgs e)
         {
             if (!SetupConn_GS()) return;
-            bool iRes = xPOS_GS.BtnDeleteAllProducts();
+            bool bRes = xPOS_GS.BtnDeleteAllProducts();
 
-            MessageBox.Show("Ergebnis: " + (iRes ? "OK" : "Fehler"));
+            MessageBox.Show("Ergebnis: " + (bRes ? "OK" : "Fehler"));
         }
 
         private void bGroupsDelete_Click(object sender, EventArgs e)
         {
             if (!SetupConn_GS()) return;
-            bool iRes = xPOS_GS.BtnDeleteAllGroups();
+            bool bRes = xPOS_GS.BtnDeleteAllGroups();
 
-            MessageBox.Show("Ergebnis: " + (iRes ? "OK" : "Fehler"));
+            MessageBox.Show("Ergebnis: " + (bRes ? "OK" : "Fehler"));
         }
 
         private void b4StockCount_Click(object sender, EventArgs e)

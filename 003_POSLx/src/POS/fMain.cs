@@ -25,7 +25,7 @@ namespace POS_Lx {
 		private List<string> m_saText = new List<string>();
 		private tAutoImport m_tAutoImport = null;
 		private bool m_bHideBalloonTips = true;
-		int l_iProgressCounter = 0;
+		int m_iProgressCounter = 0;
 		private eActivity m_eActivity;
 		private FormWindowState m_rOldWindowState;
 
@@ -69,7 +69,7 @@ namespace POS_Lx {
 			m_rShowErrorEx = new ShowErrorEx(ShowError);
 			m_rProcessTask = new ProcessTask_(ProcessTask);
 		}
-		private void Form1_Shown(object sender, EventArgs e)
+		private void fMain_Shown(object sender, EventArgs e)
 		{
 			Cursor = Cursors.WaitCursor;
 			m_bTrayMode = Program.CheckStandardActivities();
@@ -135,7 +135,7 @@ namespace POS_Lx {
 		{
 			WinApi.ShowToFront(Handle);
 		}
-		public void ShowWindowIfNonMinimized()
+		public void ShowWindowIfDialogOpen()
 		{
 			if (m_bDialogOpen)
 			{
@@ -293,10 +293,10 @@ namespace POS_Lx {
 			{
 				pbProgress.Value = i_iProgress;
 			}
-			l_iProgressCounter++;
-			if (l_iProgressCounter == 10)
+			m_iProgressCounter++;
+			if (m_iProgressCounter == 10)
 			{
-				l_iProgressCounter = 0;
+				m_iProgressCounter = 0;
 			}
 		}
 		public void SetHideBalloonTips(bool i_bHide)
@@ -433,7 +433,7 @@ namespace POS_Lx {
 			{
 				try
 				{
-					this.Invoke((Delegate)this.m_rShowErrorEx, E);
+					this.Invoke(this.m_rShowErrorEx, E);
 				}
 				catch
 				{
@@ -443,7 +443,7 @@ namespace POS_Lx {
 
 				try
 				{
-					this.Invoke((Delegate)this.m_rProcessTask, false);
+					this.Invoke(this.m_rProcessTask, false);
 				}
 				catch (Exception)
 				{
@@ -667,7 +667,7 @@ namespace POS_Lx {
 			this.Name = "fMain";
 			this.Text = "POS-Lx";
 			this.FormClosing += new FormClosingEventHandler(this.fMain_FormClosing);
-			this.Shown += new EventHandler(this.Form1_Shown);
+			this.Shown += new EventHandler(this.fMain_Shown);
 			this.Resize += new EventHandler(this.fMain_Resize);
 			this.tlpMain.ResumeLayout(false);
 			this.tlpMain.PerformLayout();

@@ -88,8 +88,8 @@ namespace POS_Lx {
             bool l_bIsRunning = false;
             try {
                 l_bIsRunning = xLx.LxRunningBackupDB();
-            } catch(Exception exc58) {
-                DlgMessageBox.Msg.ShowError(exc58.ToString(), this);
+            } catch(Exception exc) {
+                DlgMessageBox.Msg.ShowError(exc.ToString(), this);
             }
 
             if(l_bIsRunning) {
@@ -100,7 +100,7 @@ namespace POS_Lx {
                 return;
             }
 
-            xLx.SetLX_VERSION_YEAR("2022");
+            xLx.SetLX_VERSION_YEAR(Program.m_sVERSION_LX_YEAR);
 
 
             bool l_bHasDbLoginPassword = xLx.LxHasDbLoginPassword();
@@ -336,7 +336,6 @@ namespace POS_Lx {
                 l_dlg.Location = this.Location;
 
                 string l_nameOld = m_sDbUserName;
-                string l_pwOld = m_sDbUserPassword;
 
                 if(string.IsNullOrEmpty(l_nameOld)) {
                     l_nameOld = "Supervisor";
@@ -348,15 +347,15 @@ namespace POS_Lx {
                     return;
                 }
 
-                string l_pwNew = l_dlg._GetUserName();
-                string l_pw2New = l_dlg._GetUserPassword();
+                string l_nameNew = l_dlg._GetUserName();
+                string l_pwNew = l_dlg._GetUserPassword();
 
-                if(m_sDbUserName != l_pwNew || m_sDbUserPassword != l_pw2New) {
+                if(m_sDbUserName != l_nameNew || m_sDbUserPassword != l_pwNew) {
                     m_bDbUserChanged = true;
                 }
 
-                m_sDbUserName = l_pwNew;
-                m_sDbUserPassword = l_pw2New;
+                m_sDbUserName = l_nameNew;
+                m_sDbUserPassword = l_pwNew;
             }
 
             string l_sDbVersion = null;
@@ -482,7 +481,7 @@ namespace POS_Lx {
         private void FillComboBox(
                     ComboBox i_cbComboBox
                     , KeyValuePair<string, string>[] i_aItems
-                    , string l_sKeySelected
+                    , string i_sKeySelected
                     , string i_sDisplayMember = "Value") {
 
             KeyValuePair<string, string> l_SelectedPair = default(KeyValuePair<string, string>);
@@ -493,11 +492,11 @@ namespace POS_Lx {
 
             foreach(KeyValuePair<string, string> l_pair in i_aItems) {
                 i_cbComboBox.Items.Add(l_pair);
-                if(l_sKeySelected != null && l_sKeySelected == l_pair.Key)
+                if(i_sKeySelected != null && i_sKeySelected == l_pair.Key)
                     l_SelectedPair = l_pair;
             }
 
-            if(l_sKeySelected != null)
+            if(i_sKeySelected != null)
                 i_cbComboBox.SelectedItem = l_SelectedPair;
         }
         private void FillComboBox(
@@ -908,7 +907,7 @@ namespace POS_Lx {
 
             xPOS_GS.ClearCache();
 
-            string l_sKv = xPOS_GS.GetCompanyIdentifier();
+            string l_sCompGS = xPOS_GS.GetCompanyIdentifier();
             string l_sCompConfig = m_rConfig.GetCompanyNameByType(l_eRt);
 
 
@@ -919,25 +918,25 @@ namespace POS_Lx {
                 + "\nBei mehreren Firmen/Instanzen der Kassensoftware muss jede Firma einen eigenen Belegnummernkreis erhalten (per Feld 'Firma')."
                 + "\n\nEine Datensicherung des Lexware-Mandanten und der Kassensoftware sollte vorher angefertigt worden sein.");
 
-            if(l_sCompConfig == null || l_sCompConfig != l_sKv) {
+            if(l_sCompConfig == null || l_sCompConfig != l_sCompGS) {
                 l_resBtn = System.Windows.Forms.DialogResult.No;
 
                 if(l_sCompConfig == null) {
                     l_resBtn = System.Windows.Forms.DialogResult.Yes;
 
-                } else if(l_sCompConfig != l_sKv) {
+                } else if(l_sCompConfig != l_sCompGS) {
                     l_resBtn = MessageBox.Show("Firma/Mandant der Kassensoftware wurde möglicherweise umbenannt. Beim Übernehmen kann der Nummernkreis der bisherigen Fremdbelege verloren gehen!"
                     + "\n\nMandant alt: " + l_sCompConfig
-                    + "\nnMandant neu: " + l_sKv
+                    + "\nnMandant neu: " + l_sCompGS
                     + "\nNeuen Mandanten übernehmen?\n(Kassenbelege in Lexware werden dann nach Hinweisen auf Lx2Kasse geprüft)",
                     "Warnung", MessageBoxButtons.YesNo);
                 }
 
                 if(l_resBtn == System.Windows.Forms.DialogResult.Yes) {
 
-                    int l_iLx1 = xLx.ReceiptGetCountForeign(l_sKv, false);
+                    int l_iLx1 = xLx.ReceiptGetCountForeign(l_sCompGS, false);
                     if(l_iLx1 >= 0) {
-                        l_iLx1 += xLx.ReceiptGetCountForeign(l_sKv, true);
+                        l_iLx1 += xLx.ReceiptGetCountForeign(l_sCompGS, true);
                     }
 
                     int l_iLxP = xLx.ReceiptGetCountProbablyForeign(false);
@@ -950,7 +949,7 @@ namespace POS_Lx {
                     if(l_iLx1 < 0 || l_iLxP < 0) {
                         l_sInfo = "Es ist ein Fehler aufgetreten.";
                     } else if(l_iLx1 == 0) {
-                        l_sInfo = ("Noch keine Belege dieser Firma (" + l_sKv + ") im Lexware-Mandanten gefunden.");
+                        l_sInfo = ("Noch keine Belege dieser Firma (" + l_sCompGS + ") im Lexware-Mandanten gefunden.");
 
                         if(l_iLxP == 0) {
                             l_sInfo += "\nEs sind vermutlich keine Probleme zu erwarten.";
@@ -958,11 +957,11 @@ namespace POS_Lx {
                             l_sInfo += "\nEs wurden (vermutlich durch Lx2Kasse) bereits importierte Belege gefunden.";
                         }
                     } else {
-                        l_sInfo = ("Es wurden Belege dieser Firma (" + l_sKv + ")  im Lexware-Mandanten gefunden.");
+                        l_sInfo = ("Es wurden Belege dieser Firma (" + l_sCompGS + ")  im Lexware-Mandanten gefunden.");
                     }
 
                     if(l_sInfo != null)
-                        DlgMessageBox.Msg.ShowInfo("Vermutliche Anzahl gefundener Fremdbelege in Lexware\n\n" + l_sKv + ": " + l_iLx1
+                        DlgMessageBox.Msg.ShowInfo("Vermutliche Anzahl gefundener Fremdbelege in Lexware\n\n" + l_sCompGS + ": " + l_iLx1
                             + "\nLx2Kasse gesamt: " + l_iLxP + "\n\n" + l_sInfo);
 
                     if(l_iLx1 < 0 || l_iLxP < 0) {
@@ -972,7 +971,7 @@ namespace POS_Lx {
                     if(l_iLx1 == 0) {
                         if(l_iLxP > 0) {
                             if(MessageBox.Show("Achtung es wurden bestehende Kassenbelege erkannt, dadurch entstehen eventuell Inkonsistenzen (Firma in der Kassensoftware darf nicht nachträglich umbenannt worden sein)"
-                            + "\n\nNeue Firma (" + l_sKv + ") übernehmen ?\n(Präfix zur Mandantenerkennung im Lexware Feld Bestellnr. ändert sich zukünftig)",
+                            + "\n\nNeue Firma (" + l_sCompGS + ") übernehmen ?\n(Präfix zur Mandantenerkennung im Lexware Feld Bestellnr. ändert sich zukünftig)",
                                 "Frage", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                                 l_bUpdateCompany = true;
                         } else {
@@ -989,12 +988,12 @@ namespace POS_Lx {
                         else
                             l_sInfo += "\n\nAnzahl der Belege ist unterschiedlich.\nEs werden vermutlich beim Import Belege fehlen!\n\nEine manuelle Korrektur durch den Produktsupport ist möglich.";
 
-                        DlgMessageBox.Msg.ShowInfo("Anzahl gefundener Fremdbelege in Lexware\n\n" + l_sKv + ": " + l_iLx1
+                        DlgMessageBox.Msg.ShowInfo("Anzahl gefundener Fremdbelege in Lexware\n\n" + l_sCompGS + ": " + l_iLx1
                              + "\nKassensoftware: " + l_iGs
                              + "\n\n" + l_sInfo);
 
                         if(MessageBox.Show("Es wurden bereits importierte Belege dieser Firma ("
-                            + l_sKv + ") im Lexware-Mandaten gefunden. Import startet ab letzter Beleg Nr.: "
+                            + l_sCompGS + ") im Lexware-Mandaten gefunden. Import startet ab letzter Beleg Nr.: "
                                 + l_iGs + ".\n\nSind dies alle Belege?",
                             "Frage", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes) {
 
@@ -1004,7 +1003,7 @@ namespace POS_Lx {
                 }
             } else {
                 DlgMessageBox.Msg.ShowInfo("Firma hat sich nicht geändert: "
-                    + l_sKv + "\n\nNeue Startbelegnummer wird nun übernommen (auf den aktuellen Stand erhöht).");
+                    + l_sCompGS + "\n\nNeue Startbelegnummer wird nun übernommen (auf den aktuellen Stand erhöht).");
                 l_bUpdateCompany = true;
             }
 
@@ -1024,12 +1023,12 @@ namespace POS_Lx {
                     return;
                 }
 
-                m_rConfig.SetCompanyNameByType(l_eRt, l_sKv);
+                m_rConfig.SetCompanyNameByType(l_eRt, l_sCompGS);
                 m_rConfig.SetCompanyIdByType(l_eRt, l_iGsBelegIdMax);
 
-                lRgCompany.Text = l_sKv;
+                lRgCompany.Text = l_sCompGS;
 
-                DlgMessageBox.Msg.ShowInfo("Nach dem Speichern wird nun die Mandantenkennung: '" + l_sKv
+                DlgMessageBox.Msg.ShowInfo("Nach dem Speichern wird nun die Mandantenkennung: '" + l_sCompGS
                     + "'\nund Startbelegnummer: " + l_iGsBelegIdMax + "\nübernommen!"
                     + "\nNur nachfolgende Belege werden nach Lexware exportiert."
                     + "\nBisherige Datensicherungen dürfen danach nicht mehr zurückgesichert werden!"
@@ -1079,14 +1078,13 @@ namespace POS_Lx {
             cbLx_DepositBackCustomField.SelectedItem = null;
         }
 
-        private bool SetDBConn_GS(out eRegisterType i_eRegisterType) {
-            eRegisterType l_eDBT = ReadComboBox_RT(cbReg_Type);
-            i_eRegisterType = l_eDBT;
+        private bool SetDBConn_GS(out eRegisterType o_eRegisterType) {
+            o_eRegisterType = ReadComboBox_RT(cbReg_Type);
 
             try {
                 SQLConnData.Set(m_rConfig.m_sRg_Sql_Params,
                                              tbSQL_Host.Text.Trim(),
-                                             l_eDBT,
+                                             o_eRegisterType,
                                              ReadComboBox_SL(cbSQL_Login),
                                              tbSQL_User.Text.Trim(),
                                              tbSQL_Pass.Text.Trim());

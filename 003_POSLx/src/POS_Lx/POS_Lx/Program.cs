@@ -362,19 +362,19 @@ namespace POS_Lx
         }
         public void MsgArticles( bool i_bQuick )
         {
-            m_fMain.ShowWindowIfNonMinimized();
+            m_fMain.ShowWindowIfDialogOpen();
             m_bMsgArticles_DoQuick = i_bQuick; m_bMsgArticles = true;
             Notify();
         }
         public void MsgReceipts()
         {
-            m_fMain.ShowWindowIfNonMinimized();
+            m_fMain.ShowWindowIfDialogOpen();
             m_bMsgReceipts = true;
             Notify();
         }
         public void MsgCustomers()
         {
-            m_fMain.ShowWindowIfNonMinimized();
+            m_fMain.ShowWindowIfDialogOpen();
             m_bMsgCustomers = true;
             Notify();
         }

@@ -66,11 +66,11 @@ namespace POS_Lx.DlgMessageBox
                 m_saDebug.Add( i_sDebug );
             }
         }
-        public string[] ShowErrors()
+        public string[] GetErrors()
         {
             return m_saErrors.ToArray();
         }
-        public string[] ShowDebug()
+        public string[] GetDebug()
         {
             return m_saDebug.ToArray();
         }

@@ -17,16 +17,16 @@ namespace POS_Lx.Win32
 
         public static bool IsSingleInstance()
         {
-            string sGUID = Program.m_sNAME;
+            string sMutexName = Program.m_sNAME;
 
-            sGUID = sGUID.ToLower();
+            sMutexName = sMutexName.ToLower();
             try
             {
-                Mutex.OpenExisting( sGUID ).Dispose();
+                Mutex.OpenExisting( sMutexName ).Dispose();
             } catch
             {
                 bool bCreatedNew;
-                m_rMutex = new Mutex( true, sGUID, out bCreatedNew );
+                m_rMutex = new Mutex( true, sMutexName, out bCreatedNew );
                 return bCreatedNew;
             }
             return false;
